@@ -1,0 +1,12 @@
+namespace Tools.Advertisement
+{
+    public static class AdUnityConstants
+    {
+        public const string DEBUG_MODE = "DEBUG_MODE";
+        /// <summary>
+        /// getAppId reads only the Android key.
+        /// </summary>
+        public const string ANDROID_APP_ID = "ANDROID_APP_ID";
+        public const string IOS_APP_ID = "IOS_APP_ID";
+    }
+}
