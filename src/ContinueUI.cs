@@ -1,7 +1,6 @@
 using UnityEngine;
 using Tools.Advertisement;
 using UnityEngine.UI;
-using Tools.Utility;
 
 /// <summary>
 /// Continue panel shown after a run ends; counts down and then falls through to the results screen

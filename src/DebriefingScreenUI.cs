@@ -1,6 +1,6 @@
 using UnityEngine;
-using Tools.Utility;
 using Assets.Gameplay;
+using GameEnums = Assets.Gameplay.GameEnums;
 using UnityEngine.UI;
 
 /// <summary>
@@ -47,7 +47,7 @@ public class DebriefingScreenUI : MonoBehaviour
 		
 		// The run totals are sent before the top score check and before saveEndStats, which may
 		// store the new best.
-		TrackingUtil.sendGameCompleteEvent(totalScore, totalTacos);
+		TrackingUtil.sendGameCompleteEvent(totalTacos, totalScore);
 		
 		int tacosBefore = SaveManager.getSaveDataManager().getTacosTotalCount();
 		int energyDrinksBefore = SaveManager.getSaveDataManager().getEnergyDrinkStockCount();

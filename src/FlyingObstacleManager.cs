@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Assets.Gameplay;
+using GameEnums = Assets.Gameplay.GameEnums;
 
 /// <summary>
 /// Drives one flying hazard at a time: after every distanceTierInterval meters it may show a

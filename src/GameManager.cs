@@ -801,7 +801,7 @@ public class GameManager : MonoBehaviour
 				
 				MissionsManager.getInstance().addToMissionProgress(ObjectiveActions.SCORE, ObjectiveTargets.SCORE_VALUE, score);
 				MissionsManager.getInstance().addToMissionProgress(ObjectiveActions.SINGLE_RUN, ObjectiveTargets.SCORE_VALUE, score);
-				if(MainCharacterPower.getCurrentActivePower() == MainCharacterPower.HombrePower.HP_NONE)
+				if(MainCharacterPower.getCurrentActivePower() == PowerTypes.POW_NONE)
 				{
 					MissionsManager.getInstance().addToMissionProgress(ObjectiveActions.WITHOUT_POWER, ObjectiveTargets.SCORE_VALUE, score);
 				}

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Tools.Utility;
 
 /// <summary>
 /// Paged tutorial; in first run mode the close button stays hidden until the last page has been

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 using Assets.Gameplay;
-using Tools.Utility;
+using GameEnums = Assets.Gameplay.GameEnums;
 
 
 /// <summary>

@@ -9,6 +9,7 @@ public class IntroScreen : MonoBehaviour
 	[SerializeField] private float m_fadeSpeed;
 	[SerializeField] private float m_time = 0;
 	public GameObject m_introLogo;
+	public string m_flurryApiKey;
 
 	public static IntroScreen s_instance;
 
@@ -17,6 +18,9 @@ public class IntroScreen : MonoBehaviour
 	
 	
 	void Awake(){
+		Tools.Utils.Parameters trackingParams = new Tools.Utils.Parameters();
+		trackingParams.set(Tools.Tracking.FlurryConstants.API_KEY, m_flurryApiKey);
+		Tools.Tracking.TrackingManager.initialize(Tools.Tracking.TrackerId.TRACKER_FLURRY, trackingParams);
 		// The "Ads" scene loads additively so ad state exists before the main scene loads.
 		Application.LoadLevelAdditiveAsync("Ads");
 	}

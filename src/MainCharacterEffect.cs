@@ -1,5 +1,6 @@
 using UnityEngine;
 using Assets.Gameplay;
+using GameEnums = Assets.Gameplay.GameEnums;
 
 /// <summary>
 /// Runs one timed effect at a time: rush, rush recovery, slow and revive. Seconds are counted in

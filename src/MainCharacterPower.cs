@@ -39,7 +39,7 @@ public class MainCharacterPower : MonoBehaviour
 	// 
 	// Activate power.
 	// ---------------------------------------------
-	public static void activatePower(PowerTypes p_power, int p_durationSeconds)
+	public static void activatePower(PowerTypes p_power, int p_durationSeconds = 1)
 	{
 		// --- If normal dash or mega dash are active we can't activate another powerup, unless PowerTypes.NONE --- //
 		if(s_instance.m_currPower == PowerTypes.POW_NORMAL_DASH && p_power != PowerTypes.POW_NONE)

@@ -2,8 +2,8 @@ using UnityEngine.UI;
 using UnityEngine;
 
 using Assets.Gameplay;
+using GameEnums = Assets.Gameplay.GameEnums;
 using Assets.MainEnums;
-using Tools.Utility;
 
 /// <summary>
 /// Main menu UI.

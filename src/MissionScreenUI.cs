@@ -1,5 +1,4 @@
 using UnityEngine;
-using Tools.Utility;
 using UnityEngine.UI;
 
 public class MissionScreenUI : MonoBehaviour 

@@ -1,7 +1,9 @@
 using UnityEngine;
 using Assets.Utils;
+using MissionEnums = Assets.Utils.MissionEnums;
 using Assets.MainEnums;
 using Assets.Gameplay;
+using GameEnums = Assets.Gameplay.GameEnums;
 
 /// <summary>
 /// Flying hazard moved by FlyingObstacleManager, not by its own update.

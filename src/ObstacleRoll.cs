@@ -1,7 +1,9 @@
 using UnityEngine;
 using Assets.MainEnums;
 using Assets.Utils;
+using MissionEnums = Assets.Utils.MissionEnums;
 using Assets.Gameplay;
+using GameEnums = Assets.Gameplay.GameEnums;
 
 /// <summary>
 /// Rolling hazard that moves at the runner's speed plus its own, and counts a jump-over once.

@@ -1,7 +1,9 @@
 using UnityEngine;
 using Assets.MainEnums;
 using Assets.Utils;
+using MissionEnums = Assets.Utils.MissionEnums;
 using Assets.Gameplay;
+using GameEnums = Assets.Gameplay.GameEnums;
 
 /// <summary>
 /// Child of an ObstacleRoll; handles hits and freezes physics and animation while the game is

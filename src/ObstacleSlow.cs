@@ -1,7 +1,9 @@
 using UnityEngine;
 using Assets.MainEnums;
 using Assets.Utils;
+using MissionEnums = Assets.Utils.MissionEnums;
 using Assets.Gameplay;
+using GameEnums = Assets.Gameplay.GameEnums;
 
 /// <summary>
 /// Slowing hazard that moves at the runner's speed; a hit slows the runner and readies the bull

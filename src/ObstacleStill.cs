@@ -1,4 +1,5 @@
 using Assets.Utils;
+using MissionEnums = Assets.Utils.MissionEnums;
 using UnityEngine;
 /// <summary>
 /// Stationary obstacle that scrolls left with the runner's speed and reacts to the runner's bottom

@@ -56,6 +56,7 @@ public class OnlineShopManager : MonoBehaviour
 		if( !m_isGaiaInitialize) {
 			initialize ( CARRIERS.GOOGLEPLAY );
 			m_isGaiaInitialize = true;
+			updateItemList();
 		}
 	}
 

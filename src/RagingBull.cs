@@ -1,7 +1,9 @@
 using UnityEngine;
 using Assets.Gameplay;
+using GameEnums = Assets.Gameplay.GameEnums;
 using Assets.MainEnums;
 using Assets.Utils;
+using MissionEnums = Assets.Utils.MissionEnums;
 
 /// <summary>
 /// Single bull that, after a countdown, charges from behind the runner and can be outrun with rush

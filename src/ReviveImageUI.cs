@@ -46,6 +46,6 @@ public class ReviveImageUI : MonoBehaviour
         this.gameObject.SetActive(true);
         m_currSec = displayDuration;
 
-        AudioManager.playSFX(SFX_INDEX.SFX_COUNTDOWN, false, false);
+        AudioManager.playSFX(Assets.Utils.Audio.AudioConstants.SFX_TIMER_TICK, false, false);
     }
 }

@@ -83,7 +83,7 @@ public class RushMeterBehavior : MonoBehaviour {
         {
             m_luchaHeadIcon.GetComponent<Image>().sprite = m_luchaHeadActiveIcon;
         }
-        else if (MainCharacterEffect.getCurrentEffect() == VisualEffect.EFFECT_NONE)
+        else if (MainCharacterEffect.getCurrentEffect() == Assets.Gameplay.GameEnums.EffectTypes.EFX_NONE)
         {
             m_luchaHeadIcon.GetComponent<Image>().sprite = m_luchaHeadInactiveIcon;
         }

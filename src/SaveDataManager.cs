@@ -1,5 +1,6 @@
 using UnityEngine;
 using Assets.Utils;
+using MissionEnums = Assets.Utils.MissionEnums;
 
 /// <summary>
 /// Handles saved-data related methods

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Assets.MainEnums;
 using System;
-using Assets.LibraryDictionary;
 using UnityEngine.UI;
 using System.Linq;
 using System.Collections.Generic;

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Assets.Gameplay;
+using GameEnums = Assets.Gameplay.GameEnums;
 using Assets.Utils;
 using Tools.Tracking;
 

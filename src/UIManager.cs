@@ -340,8 +340,7 @@ public class UIManager : MonoBehaviour {
 		case "buyDoubleScore":
 			int doubleScoreLevel = SaveManager.getSaveDataManager().getCurrentDoubleScoreUpgradeLevel();
 			int tacosCurrencyDS = SaveManager.getSaveDataManager().getTacosTotalCount();
-			// Priced from the board upgrade cost table, indexed by the double score level.
-			int DSCost = CollectibleBoard.getInstance().upgradeCosts[doubleScoreLevel+1];
+			int DSCost = CollectibleDoubleScore.getInstance().upgradeCosts[doubleScoreLevel+1];
 			if (tacosCurrencyDS >= DSCost) {
 				SaveManager.getSaveDataManager().deductFromTacosTotalCount (DSCost);
 				SaveManager.getSaveDataManager().incrementDoubleScoreUpgradeLevel();
