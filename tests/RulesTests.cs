@@ -1,0 +1,100 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using Prime31;
+using Tools.Tracking;
+using Tools.Utils;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Rules the jobs rest on, reached without the host program: the save file, the tool parameters and
+/// the analytics grouping.
+/// </summary>
+public class RulesTests
+{
+	internal static string newDataPath()
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "rules-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(dir);
+		return dir + "/";
+	}
+
+	internal static void load(string p_dataPath, Action p_build)
+	{
+		Engine.reset();
+		Engine.persistentDataPath = p_dataPath;
+		Engine.registerScene("Test", p_build);
+		Engine.loadFirstScene("Test");
+	}
+
+	static void loadSave(string p_dataPath)
+	{
+		load(p_dataPath, () => new GameObject("Save").AddComponent<SaveManager>());
+	}
+
+	[Fact]
+	public void SaveRoundTripsAndFallsBackToDefaults()
+	{
+		string dir = newDataPath();
+		string file = dir + SaveManager.SAVE_FILE_NAME + SaveManager.SAVE_EXT_NAME;
+
+		loadSave(dir);
+		Assert.True(File.Exists(file));
+		SaveDataManager data = SaveManager.getSaveDataManager();
+		Assert.Equal(0, data.getTopScore());
+		data.setTopScore(1234);
+		data.setTacosTotalCount(77);
+		data.setIsBgmEnabled(false);
+		SaveManager.save();
+
+		loadSave(dir);
+		data = SaveManager.getSaveDataManager();
+		Assert.Equal(1234, data.getTopScore());
+		Assert.Equal(77, data.getTacosTotalCount());
+		Assert.False(data.getIsBgmEnabled());
+
+		File.WriteAllText(file, "{ not json");
+		loadSave(dir);
+		Assert.Equal(0, SaveManager.getSaveDataManager().getTopScore());
+		Assert.True(SaveManager.getSaveDataManager().getIsBgmEnabled());
+		Assert.Contains("\"topScore\":0", File.ReadAllText(file));
+	}
+
+	[Fact]
+	public void ParametersGiveTheDefaultForAnAbsentKey()
+	{
+		Parameters args = new Parameters();
+		args.set("KEY", "value");
+		args.set("DEVICES", new ArrayList { "a" });
+
+		Assert.Equal("value", args.getString("KEY", null));
+		Assert.Single(args.getArrayList("DEVICES", null));
+		Assert.Null(args.getString("ABSENT", null));
+		Assert.True(args.getBool("ABSENT", true));
+		Assert.Equal(7, args.getInt("ABSENT", 7));
+		Assert.Null(args.getArrayList("ABSENT", null));
+	}
+
+	[Fact]
+	public void TrackingGroupsTheEventParamsFiveToAParam()
+	{
+		loadSave(newDataPath());
+		Parameters args = new Parameters();
+		args.set(FlurryConstants.API_KEY, "key");
+		TrackingManager.initialize(TrackerId.TRACKER_FLURRY, args);
+		Assert.Equal("key", FlurryAnalytics.sessionKey);
+		FlurryAnalytics.events.Clear();
+
+		TrackingUtil.sendTransactionEvent(TrackingUtil.TrackingCurrencyType.CURR_INGAME, 10, 5, 1, 1, "Bought");
+
+		var logged = FlurryAnalytics.events.Single();
+		Assert.Equal("003", logged.Key);
+		Assert.Equal("{ SubEvent : \"Transaction\", CurrencyType : \"Tacos\", TacosBefore : \"10\", TacosAfter : \"5\", EnergyDrinksBefore : \"1\" }", logged.Value["param1"]);
+		Assert.Equal("{ EnergyDrinksAfter : \"1\", Reason : \"Bought\", HighestScore : \"0\" }", logged.Value["param2"]);
+		Assert.False(logged.Value.ContainsKey("param3"));
+	}
+}
