@@ -58,6 +58,7 @@ namespace UnityEngine
 			s_time = 0; s_frames = 0; s_inFrame = s_quitSent = quitRequested = online = s_overUI = false;
 			s_pressed = s_downNow = s_upNow = s_movedNow = false; s_pointer = Vector3.zero;
 			Time.fixedDeltaTime = 0.02f; animationLength = 1f; Physics2D.reset(); Screen.SetResolution(1280, 720, true); seed(0);
+			Services.reset();
 		}
 
 		/// <summary>Like Application.LoadLevel, applied at once (with the scene loads its scripts' Awake asks for).</summary>
