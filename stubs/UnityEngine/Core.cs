@@ -108,14 +108,15 @@ namespace UnityEngine
 		public Component GetComponent(Type type) { foreach (Component c in m_comps) if (type.IsInstanceOfType(c) && !c.destroyed) return c; return null; }
 		public T[] GetComponents<T>() { var r = new List<T>(); foreach (Component c in m_comps) if (c is T t && !c.destroyed) r.Add(t); return r.ToArray(); }
 
-		/// <summary>Depth first, this object first; inactive objects are skipped unless includeInactive.</summary>
+		/// <summary>Depth first, this object first (even when inactive, as the game's pause relies on for its
+		/// hidden effects); inactive children are skipped unless includeInactive.</summary>
 		public T GetComponentInChildren<T>(bool includeInactive = false)
 		{
-			if (!includeInactive && !activeInHierarchy) return default;
 			T found = GetComponent<T>();
 			if (found != null) return found;
 			foreach (Transform k in m_tr.m_kids)
 			{
+				if (!includeInactive && !k.m_go.activeSelf) continue;
 				found = k.m_go.GetComponentInChildren<T>(includeInactive);
 				if (found != null) return found;
 			}
