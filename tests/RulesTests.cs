@@ -5,6 +5,7 @@ using System.Linq;
 using Prime31;
 using Tools.Tracking;
 using Tools.Utils;
+using Assets.Utils.MissionEnums;
 using UnityEngine;
 using Xunit;
 
@@ -62,6 +63,38 @@ public class RulesTests
 		Assert.Equal(0, SaveManager.getSaveDataManager().getTopScore());
 		Assert.True(SaveManager.getSaveDataManager().getIsBgmEnabled());
 		Assert.Contains("\"topScore\":0", File.ReadAllText(file));
+	}
+
+	[Fact]
+	public void MissionsCountProgressCompleteAndAreReplaced()
+	{
+		loadSave(newDataPath());
+		Scenes.register(false, true);
+		Application.LoadLevelAdditive("Mission");
+		Engine.frame();
+		MissionsManager missions = MissionsManager.getInstance();
+		SaveDataManager data = SaveManager.getSaveDataManager();
+
+		// Mission slots hold objectives 0 (collect 10 tacos), 1 (score 100) and 2 (jump over 3 obstacles).
+		missions.addToMissionProgress(ObjectiveActions.COLLECT, ObjectiveTargets.TACOS, 4);
+		missions.addToMissionProgress(ObjectiveActions.COLLECT, ObjectiveTargets.SCORE_VALUE, 50);
+		missions.setMissionProgress(ObjectiveActions.SCORE, ObjectiveTargets.ANY, 7);
+		Engine.frame();
+		Assert.Equal(new[] { 4, 7, 0 }, new[] { missions.getMissionProgress(0), missions.getMissionProgress(1), missions.getMissionProgress(2) });
+		Assert.False(data.getMissionComplete(0));
+
+		missions.addToMissionProgress(ObjectiveActions.COLLECT, ObjectiveTargets.TACOS, 6);
+		Engine.frame();
+		Assert.True(data.getMissionComplete(0));
+		Assert.Equal(2, data.getScoreMultiplier());
+		missions.addToMissionProgress(ObjectiveActions.COLLECT, ObjectiveTargets.TACOS, 6);
+		Assert.Equal(10, missions.getMissionProgress(0));
+
+		Assert.Equal(3, missions.setNewMission(0));
+		Assert.Equal(3, data.getObjectiveNumberByMissionIndex(0));
+		data.setNewObjective(1, missions.objectiveActions.Length - 1);
+		Assert.Equal(-1, missions.setNewMission(2));
+		Assert.Equal(0, missions.getMissionProgress(2));
 	}
 
 	[Fact]
