@@ -24,3 +24,26 @@ public abstract class CollectiblePower : Collectible
 		MainCharacterPower.activatePower(getPowerType(), durations[getUpgradeLevel()]);
 	}
 }
+
+/// <summary>
+/// One kind of power-up: the first one of that kind is its template.
+/// </summary>
+public abstract class CollectiblePower<T> : CollectiblePower where T : CollectiblePower<T>
+{
+	private static T s_instance = null;
+
+	public static T getInstance()
+	{
+		return s_instance;
+	}
+
+	void Awake()
+	{
+		// The first one is the template; copies leave it as it is.
+		if (s_instance == null)
+		{
+			s_instance = (T)this;
+			gameObject.SetActive(false);
+		}
+	}
+}
