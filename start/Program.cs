@@ -10,7 +10,7 @@ using UnityEngine.UI;
 
 public static class Program
 {
-	const string USAGE = "usage: Start [--online] [--cheats] [--hud none] [--seed N] [--data DIR] [SCRIPT]";
+	const string USAGE = "usage: Start [--online] [--cheats] [--hud none] [--seed N] [--data DIR] [--level NAME,...] [SCRIPT]";
 
 	public static int Main(string[] p_args)
 	{
@@ -25,6 +25,7 @@ public static class Program
 			else if(arg == "--hud" && i + 1 < p_args.Length) hud = p_args[++i] != "none";
 			else if(arg == "--seed" && i + 1 < p_args.Length && int.TryParse(p_args[++i], out seed) && seed >= 0) { }
 			else if(arg == "--data" && i + 1 < p_args.Length) data = Path.GetFullPath(p_args[++i]);
+			else if(arg == "--level" && i + 1 < p_args.Length) Scenes.level = p_args[++i].Split(',');
 			else if(!arg.StartsWith("--") && script == null) script = arg;
 			else { Console.Error.WriteLine(USAGE); return 2; }
 		}
@@ -125,10 +126,10 @@ public static class Program
 		{
 			Text text = go.GetComponent<Text>();
 			if(text != null && text.enabled && !string.IsNullOrEmpty(text.text))
-				Console.WriteLine("  text   " + go.name + ": " + text.text);
+				Console.WriteLine("  text   " + go.name + ": " + text.text + (text.color == Color.green ? " (green)" : ""));
 			Image image = go.GetComponent<Image>();
 			if(image != null && image.enabled && image.sprite != null)
-				Console.WriteLine("  image  " + go.name + ": " + image.sprite.name);
+				Console.WriteLine("  image  " + go.name + ": " + image.sprite.name + (image.fillAmount < 1 ? " fill " + image.fillAmount.ToString("0.##", CultureInfo.InvariantCulture) : ""));
 		}
 		string buttons = string.Join(" ", live.Where(go => onScreen(go) && go.GetComponent<Button>() != null && go.GetComponent<Button>().interactable).Select(go => go.name));
 		if(buttons.Length > 0) Console.WriteLine("  press  " + buttons);

@@ -19,7 +19,8 @@ public static class Scenes
 {
 	const float GROUND_TOP = -200, RUNNER_X = -400, GRAVITY_SCALE = 3;
 	// A segment's guide starts at x 1920 and loads the next segment at -1901, so each segment is 3821 long;
-	// its ground runs from the screen's left edge so that the next one joins where this one ends.
+	// its ground runs from the screen's left edge so that the next one joins where this one ends, and on for
+	// a screen's width more, so that the screen has ground until the next one has loaded.
 	const float SEGMENT_LEFT = -640, SEGMENT_LENGTH = 1920 + 1901;
 
 	/// <summary>Buttons as large as the screen: a tap anywhere presses them.</summary>
@@ -35,6 +36,17 @@ public static class Scenes
 		"t750x3 s1150 t1450x5 o1900 p2400 u2350x3 j2800",
 		"o900 t1150x4 j1600 p2000 u1950x3 s2450 t2650x3 o3000",
 	};
+
+	// Segments that each give one thing its chance, for trying it out (--level NAME,...): Run has only tacos,
+	// Course has a row of tacos, an obstacle, a trampoline before a platform, and a sticky gum.
+	static readonly Dictionary<string, string> TRIALS = new Dictionary<string, string>
+	{
+		{ "Run", "t700x5 t2000x5 t3000x5" },
+		{ "Course", "t700x5 j1500 p1900 p2200 o3100 s3500" },
+	};
+
+	/// <summary>The level segments a run draws from (GameManager.segments); the usual three unless set.</summary>
+	public static string[] level;
 
 	static bool s_cheats, s_hud;
 
@@ -55,6 +67,7 @@ public static class Scenes
 			string layout = LAYOUTS[i];
 			Engine.registerScene(SEGMENTS[i], () => segment(layout));
 		}
+		foreach(var trial in TRIALS) Engine.registerScene(trial.Key, () => segment(trial.Value));
 	}
 
 	// ---- Intro and Ads
@@ -90,7 +103,7 @@ public static class Scenes
 		gm.m_scorePerMeter = 2;
 		gm.adsInterstitialTimeout = 10;
 		gm.tacoRushTier = 5;
-		gm.segments = new List<string>(SEGMENTS);
+		gm.segments = new List<string>(level ?? SEGMENTS);
 		gm.minutesPausedAllowed = 2;
 		gm.meterPerSecond = 100;
 
@@ -153,7 +166,7 @@ public static class Scenes
 		art(obj("BullSprite", go.transform), 220, 180, true);
 		RagingBull b = go.AddComponent<RagingBull>();
 		b.attackWaitTime = 3;
-		b.distanceTier = 100;
+		b.distanceTier = 105;
 		b.moveSpeed = 300;
 		b.collidedMoveSpeed = 700;
 	}
@@ -335,7 +348,7 @@ public static class Scenes
 		add<ContinueUI>(cp, ("m_countdownText", text("continue_countdown", cp.transform, 0, 150)),
 			("m_energyDrinkCountText", text("continue_drinks", cp.transform, 180, 20)), ("m_drinkCostText", text("continue_cost", cp.transform, 180, -30)));
 
-		image("ReviveImageUI", c).gameObject.AddComponent<ReviveImageUI>().displayDuration = 1;
+		image("ReviveImageUI", c, 0, 0, "revive").gameObject.AddComponent<ReviveImageUI>().displayDuration = 1;
 
 		GameObject rp = obj("ResumePhase", c);
 		add<ResumeCountdown>(rp, ("countDownSeconds", 3), ("m_countdownDisplay", image("countdown", rp.transform).gameObject), ("m_countdownFrom", 3f),
@@ -350,8 +363,8 @@ public static class Scenes
 
 		GameObject st = obj("SettingsScreen", c);
 		GameObject stBg = obj("SettingsScreenBackground", st.transform);
-		image("off_bgm", stBg.transform, -300, 150);
-		image("off_sfx", stBg.transform, -100, 150);
+		image("off_bgm", stBg.transform, -300, 150, "bgm_off");
+		image("off_sfx", stBg.transform, -100, 150, "sfx_off");
 		string[] setting = { "bgm", "sfx", "help", "eula", "credits", "inquiry" };
 		for(int i = 0; i < setting.Length; i++)
 		{
@@ -369,7 +382,9 @@ public static class Scenes
 		button("home", ps.transform, -250, -200, () => ui.pausePopUpUI("home"));
 		button("replay", ps.transform, 0, -200, () => ui.pausePopUpUI("replay"));
 		button("resume", ps.transform, 250, -200, () => ui.pausePopUpUI("resume"));
-		add<PauseUI>(ps, ("m_missions", texts("pause_mission", ps.transform, 0, 150, 70, 3)), ("m_missionCheck", images("pause_check", ps.transform, -450, 150, 70, 3)));
+		Image[] checks = images("pause_check", ps.transform, -450, 150, 70, 3);
+		foreach(Image check in checks) check.sprite = sprite("check");
+		add<PauseUI>(ps, ("m_missions", texts("pause_mission", ps.transform, 0, 150, 70, 3)), ("m_missionCheck", checks));
 
 		GameObject ok = obj("OkOnlyPopup", c);
 		button("ok", ok.transform, 0, -80, () => ui.okConfirmationPopUp());
@@ -391,17 +406,17 @@ public static class Scenes
 		button("pause", ap.transform, 590, 310, () => ui.PauseButton());
 		GameObject modifier = obj(ActionPhaseUI.CHILD_SCORE_MODIFIER, ap.transform, 420, 320);
 		GameObject multiplier = text(ActionPhaseUI.SCORE_MODIFIER_CHILD_MULTIPLIER_TEXT, modifier.transform, 0, 0).gameObject;
-		GameObject plusFive = image("plusFiveIcon", ap.transform, 420, 320).gameObject;
+		GameObject plusFive = image("plusFiveIcon", ap.transform, 420, 320, "plus_five").gameObject;
 
 		GameObject pu = obj("PowerUp", ap.transform, -380, 250);
-		add<PowerUpBehavior>(pu, ("m_powerUpConsumedMask", image("powerup_mask", pu.transform)), ("m_burritoIcon", image("burrito_icon", pu.transform).gameObject),
-			("m_hombreBoardIcon", image("board_icon", pu.transform).gameObject), ("m_doubleScoreIcon", image("doublescore_icon", pu.transform).gameObject),
+		add<PowerUpBehavior>(pu, ("m_powerUpConsumedMask", image("powerup_mask", pu.transform, 0, 0, "powerup_timer")), ("m_burritoIcon", image("burrito_icon", pu.transform, 0, 0, "burrito").gameObject),
+			("m_hombreBoardIcon", image("board_icon", pu.transform, 0, 0, "board").gameObject), ("m_doubleScoreIcon", image("doublescore_icon", pu.transform, 0, 0, "double_score").gameObject),
 			("m_plusFiveIcon", plusFive), ("m_multiplierIcon", multiplier), ("m_modifierBox", modifier));
 
 		GameObject rm = obj("RushMeter", ap.transform, -540, 250);
-		Image fill = image("rush_fill", rm.transform, 40, 0);
+		Image fill = image("rush_fill", rm.transform, 40, 0, "rush_bar");
 		fill.fillAmount = 0;
-		GameObject fire = image("rush_fire", rm.transform).gameObject;
+		GameObject fire = image("rush_fire", rm.transform, 0, 0, "rush_fire").gameObject;
 		fire.AddComponent<Animator>();
 		add<RushMeterBehavior>(rm, ("rushMeterFill", fill), ("m_luchaHeadIcon", image("rush_head", rm.transform).gameObject), ("m_fireAnimation", fire),
 			("m_luchaHeadInactiveIcon", sprite("rush_head_idle")), ("m_luchaHeadActiveIcon", sprite("rush_head_ready")));
@@ -476,9 +491,11 @@ public static class Scenes
 			string buy = up[i].buy, name = up[i].group.ToLowerInvariant();
 			Transform g = obj(up[i].group, pt.transform, 0, 60 - 110 * i).transform;
 			text(up[i].desc, g, -200, 0);
-			Image gauge = image(name + "_gauge", g, 250, 0);
+			Image gauge = image(name + "_gauge", g, 250, 0, "gauge");
 			gauge.fillAmount = 0;
-			parts.Add((image(name + "_max", g, 450, 0), button(buy, g, 450, 0, () => handler(buy)), text(name + "_price", g, 450, -40), gauge));
+			// The price is written on the buy button, and hides with it at the max level.
+			Button b = button(buy, g, 450, 0, () => handler(buy));
+			parts.Add((image(name + "_max", g, 450, 0, "max"), b, text(name + "_price", b.transform, 0, -40), gauge));
 		}
 		(s.burritoMaxImage, s.burritoBuyButton, s.burritoPriceText, s.burritoGaugeImage) = parts[0];
 		(s.boardMaxImage, s.boardBuyButton, s.boardPriceText, s.boardGaugeImage) = parts[1];
@@ -504,6 +521,11 @@ public static class Scenes
 		text(Assets.Utils.GameScreenUIConstants.GameScreenUIConstants.NAME_UI_TEXT_TACORUSH, go.transform, 0, 320);
 		text(Assets.Utils.GameScreenUIConstants.GameScreenUIConstants.NAME_UI_TEXT_SCORE, go.transform, 250, 320);
 		go.AddComponent<GameScreenUIManager>();
+		// The power-up icons: the runner's power code shows and clears them in every mode.
+		GameObject pu = obj("PowerUp", go.transform, -380, 250);
+		add<PowerUpBehavior>(pu, ("m_powerUpConsumedMask", image("powerup_mask", pu.transform)), ("m_burritoIcon", image("burrito_icon", pu.transform).gameObject),
+			("m_hombreBoardIcon", image("board_icon", pu.transform).gameObject), ("m_doubleScoreIcon", image("doublescore_icon", pu.transform).gameObject),
+			("m_multiplierIcon", text("multiplier", go.transform, 500, 320).gameObject));
 	}
 
 	// ---- Level segments
@@ -520,7 +542,7 @@ public static class Scenes
 
 	static void segment(string p_layout)
 	{
-		ground(SEGMENT_LEFT, SEGMENT_LENGTH);
+		ground(SEGMENT_LEFT, SEGMENT_LENGTH + 1280);
 
 		foreach(string piece in p_layout.Split(' '))
 		{
@@ -535,6 +557,8 @@ public static class Scenes
 				GameObject still = art(obj("ObstacleStill", null, x, GROUND_TOP + 45, "Obstacle_Still"), 80, 90, true);
 				box(still, 80, 90, true);
 				still.AddComponent<ObstacleStill>();
+				// A thin solid top carries a runner who lands on it.
+				box(obj("ObstacleTop", still.transform, 0, 44), 80, 2, false);
 				break;
 			case 's':
 				GameObject gum = art(obj("ObstacleSlow", null, x, GROUND_TOP + 10), 100, 20, true);
