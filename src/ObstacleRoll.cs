@@ -52,7 +52,6 @@ public class ObstacleRoll : Movable {
       moveAtSpeed(this.gameObject, (MainCharacter.getCurrentSpeed() + speed) * Time.fixedDeltaTime);
       if (this.transform.position.x <= -m_leftLimitX) {
         m_hasMainCharacterJumpedInRange = false;
-        m_hasJumpOverChecked = false;
         Destroy(this.gameObject);
       }
     }

@@ -38,7 +38,8 @@ public static class Scenes
 	};
 
 	// Segments that each give one thing its chance, for trying it out (--level NAME,...): Run has only tacos,
-	// Course has a row of tacos, an obstacle, a trampoline before a platform, and a sticky gum.
+	// so a run lasts until the distance spawns come; Course has a row of tacos (a full rush meter), a
+	// trampoline before a platform (two wide), an obstacle and a sticky gum.
 	static readonly Dictionary<string, string> TRIALS = new Dictionary<string, string>
 	{
 		{ "Run", "t700x5 t2000x5 t3000x5" },
@@ -166,6 +167,8 @@ public static class Scenes
 		art(obj("BullSprite", go.transform), 220, 180, true);
 		RagingBull b = go.AddComponent<RagingBull>();
 		b.attackWaitTime = 3;
+		// It attacks when the whole metres run are a multiple of the tier; the metres grow by the speed once a
+		// second (5, 10.1, 15.3, ...), so the tier is a value they reach: 105 at the 18th second of a plain run.
 		b.distanceTier = 105;
 		b.moveSpeed = 300;
 		b.collidedMoveSpeed = 700;

@@ -8,7 +8,7 @@ namespace UnityEngine
 	/// gravityScale, moves by its velocity and comes to rest on the top of solid (non-trigger) colliders it
 	/// lands on. When two enabled colliders start to touch (bounds), at least one with a Rigidbody2D and not
 	/// both of the same body, OnTriggerEnter2D(other) goes to each collider's object and to the object of the
-	/// body it belongs to; the pair is reported again only after it has separated.
+	/// body it belongs to, while both are still enabled; the pair is reported again only after it has separated.
 	/// </summary>
 	public static class Physics2D
 	{
@@ -74,8 +74,11 @@ namespace UnityEngine
 					if (!s_touching.Contains(key)) fresh.Add(key);
 				}
 			s_touching = now;
-			foreach (var (a, b) in fresh) { tell(a, b, owner); tell(b, a, owner); }
+			// A collider that an earlier message of this step switched off (or whose object went away) reports nothing more.
+			foreach (var (a, b) in fresh) { if (on(a) && on(b)) tell(a, b, owner); if (on(a) && on(b)) tell(b, a, owner); }
 		}
+
+		static bool on(Collider2D c) => c.enabled && !c.destroyed && c.gameObject.activeInHierarchy;
 
 		static void tell(Collider2D c, Collider2D other, Dictionary<Collider2D, Rigidbody2D> owner)
 		{
