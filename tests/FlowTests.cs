@@ -31,7 +31,7 @@ public class FlowTests
 	public void SaveIsWrittenReadBackAndReplacedWhenCorrupt()
 	{
 		string dir = Host.newDataDir();
-		string file = Path.Combine(dir, SaveManager.SAVE_FILE_NAME + SaveManager.SAVE_EXT_NAME);
+		string file = Host.saveFile(dir);
 		Host.play("wait 4\n", "", dir);
 		Assert.Contains("\"topScore\":0", File.ReadAllText(file));
 
@@ -77,7 +77,7 @@ public class FlowTests
 		Assert.Contains("text   dbr_mission1_text:", debriefing);
 		int score = number(debriefing, "dbr_scroreinfo_scoreCount"), tacos = number(debriefing, "dbr_scroreinfo_tacosCount");
 		Assert.True(score > 0 && tacos > 0);
-		string save = File.ReadAllText(Path.Combine(dir, SaveManager.SAVE_FILE_NAME + SaveManager.SAVE_EXT_NAME));
+		string save = File.ReadAllText(Host.saveFile(dir));
 		Assert.Contains("\"topScore\":" + score + ",", save);
 		Assert.Contains("\"tacosTotal\":" + tacos + ",", save);
 	}
@@ -100,7 +100,7 @@ public class FlowTests
 	public void QuitReplacesCompletedMissionsAndSaves()
 	{
 		string dir = Host.newDataDir();
-		string file = Path.Combine(dir, SaveManager.SAVE_FILE_NAME + SaveManager.SAVE_EXT_NAME);
+		string file = Host.saveFile(dir);
 		Host.play("wait 4\n", "", dir);
 		File.WriteAllText(file, File.ReadAllText(file).Replace("\"currMissionStatus\":[false,false,false]", "\"currMissionStatus\":[false,true,false]"));
 

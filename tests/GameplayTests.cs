@@ -19,10 +19,7 @@ public class GameplayTests
 	/// <summary>A save folder whose three missions are these entries of the Mission scene's list.</summary>
 	static string missions(int p_a, int p_b, int p_c)
 	{
-		string dir = Host.newDataDir();
-		Directory.CreateDirectory(dir);
-		File.WriteAllText(Path.Combine(dir, SaveManager.SAVE_FILE_NAME + SaveManager.SAVE_EXT_NAME), "{\"currMissions\":[" + p_a + "," + p_b + "," + p_c + "]}");
-		return dir;
+		return Host.withSave("{\"currMissions\":[" + p_a + "," + p_b + "," + p_c + "]}");
 	}
 
 	/// <summary>Where the first sprite of that name is: { x, y }.</summary>
@@ -76,7 +73,7 @@ public class GameplayTests
 		Assert.Contains("sfx_pow_meter_max", all);
 		Assert.Contains("text   dbr_scroreinfo_tacosCount: 5", Host.shown(output, 3));
 		Assert.Contains("TacosBefore : \"0\", TacosAfter : \"5\"", output);
-		Assert.Contains("\"tacosTotal\":5,", File.ReadAllText(Path.Combine(dir, SaveManager.SAVE_FILE_NAME + SaveManager.SAVE_EXT_NAME)));
+		Assert.Contains("\"tacosTotal\":5,", File.ReadAllText(Host.saveFile(dir)));
 	}
 
 	[Fact]
@@ -227,7 +224,7 @@ public class GameplayTests
 		Assert.Contains("sprite MegaDashTrail", Host.shown(output, 4));
 		Assert.Contains("Reason : \"Activated Item PlusFive\"", output);
 		Assert.Contains("text   multiplier: x8", Host.shown(output, 5));
-		Assert.Contains("\"tacosTotal\":96499,", File.ReadAllText(Path.Combine(dir, SaveManager.SAVE_FILE_NAME + SaveManager.SAVE_EXT_NAME)));
+		Assert.Contains("\"tacosTotal\":96499,", File.ReadAllText(Host.saveFile(dir)));
 
 		// Too few tacos: the buttons are greyed out, so nothing is spent and the run does not start.
 		output = Host.play(Host.TO_INITIAL_PHASE + "click normal\nwait 0.5\nshow\n");

@@ -14,6 +14,20 @@ public static class Host
 		return Path.Combine(Path.GetTempPath(), "play-" + Guid.NewGuid().ToString("N"));
 	}
 
+	public static string saveFile(string p_dir)
+	{
+		return Path.Combine(p_dir, SaveManager.SAVE_FILE_NAME + SaveManager.SAVE_EXT_NAME);
+	}
+
+	/// <summary>A new save folder holding that save file.</summary>
+	public static string withSave(string p_json)
+	{
+		string dir = newDataDir();
+		Directory.CreateDirectory(dir);
+		File.WriteAllText(saveFile(dir), p_json);
+		return dir;
+	}
+
 	public static string play(string p_script, string p_options = "", string p_dataDir = null)
 	{
 		ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Start.dll") + "\" --data \"" + (p_dataDir ?? newDataDir()) + "\" " + p_options)

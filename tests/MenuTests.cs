@@ -14,15 +14,10 @@ public class MenuTests
 {
 	const string MENU = "wait 4\n";
 
-	static string saveFile(string p_dir) { return Path.Combine(p_dir, SaveManager.SAVE_FILE_NAME + SaveManager.SAVE_EXT_NAME); }
-
 	/// <summary>A save folder holding that save, for a player who has seen the tutorial.</summary>
 	static string saved(string p_fields)
 	{
-		string dir = Host.newDataDir();
-		Directory.CreateDirectory(dir);
-		File.WriteAllText(saveFile(dir), "{\"hasShownTutorial\":true," + p_fields + "}");
-		return dir;
+		return Host.withSave("{\"hasShownTutorial\":true," + p_fields + "}");
 	}
 
 	[Fact]
@@ -102,7 +97,7 @@ public class MenuTests
 		string missions = Host.shown(output, 5);
 		Assert.Contains("Spend 500 tacos (6350/500)", missions);
 		Assert.Contains("Upgrade a power-up to level 2 (5/2)", missions);
-		string save = File.ReadAllText(saveFile(dir));
+		string save = File.ReadAllText(Host.saveFile(dir));
 		Assert.Contains("\"tacosTotal\":0,", save);
 		Assert.Contains("\"burritoUpgradeLevel\":5,\"boardUpgradeLevel\":0,\"doubleScoreUpgradeLevel\":1,", save);
 	}
