@@ -98,6 +98,25 @@ public class RulesTests
 	}
 
 	[Fact]
+	public void APaidPurchaseAddsItsPackOfDrinksAndIsSaved()
+	{
+		// The billing stand-in only answers unpaid; the paid answer comes from this test alone.
+		load(newDataPath(), () => { });
+		Engine.online = true;
+		Scenes.register(false, true);
+		Engine.loadFirstScene("Intro");
+		Engine.run(5);
+		Assert.Equal(3, OnlineShopManager.getInstance().getItemList().Count);
+
+		OnlineShopManager.getInstance().receivePurchaseStatus("0:2:guest");
+
+		Assert.Equal(13, SaveManager.getSaveDataManager().getEnergyDrinkStockCount());
+		Assert.Contains("\"energyDrinkStockCtr\":13", File.ReadAllText(Engine.persistentDataPath + SaveManager.SAVE_FILE_NAME + SaveManager.SAVE_EXT_NAME));
+		Assert.True(OkPopUpUI.s_instance.gameObject.activeSelf);
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
 	public void ParametersGiveTheDefaultForAnAbsentKey()
 	{
 		Parameters args = new Parameters();
