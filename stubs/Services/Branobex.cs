@@ -1,7 +1,7 @@
 // Stand-in for the Branobex ad SDK (global namespace): plain replacement so the game's scripts run here.
 using System.Collections.Generic;
 
-public enum TestMode { Disabled, Enabled }
+public enum TestMode { }
 
 public class AdBranobexBannerAd { }
 public class AdBranobexIntersAd { }

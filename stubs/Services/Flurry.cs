@@ -8,13 +8,11 @@ namespace Prime31
 	/// <summary>Keeps the session key and every logged event (with or without a session) and prints one line per event.</summary>
 	public static class FlurryAnalytics
 	{
-		public static bool logEnabled;
 		public static string sessionKey;
 		public static readonly List<KeyValuePair<string, Dictionary<string, string>>> events = new List<KeyValuePair<string, Dictionary<string, string>>>();
 
 		public static void setLogEnabled(bool p_enabled)
 		{
-			logEnabled = p_enabled;
 		}
 
 		public static void startSession(string p_apiKey, bool p_log)
@@ -31,7 +29,6 @@ namespace Prime31
 
 		internal static void reset()
 		{
-			logEnabled = false;
 			sessionKey = null;
 			events.Clear();
 		}

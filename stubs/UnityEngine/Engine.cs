@@ -22,12 +22,10 @@ namespace UnityEngine
 		static readonly List<Scene> s_loaded = new List<Scene>();
 		static Scene s_active, s_building;
 		static List<Action> s_next = new List<Action>();
-		static readonly List<(double at, Action act)> s_timed = new List<(double, Action)>();
 		static readonly Dictionary<(Type, string), MethodInfo> s_methods = new Dictionary<(Type, string), MethodInfo>();
 		static readonly Dictionary<Type, FieldInfo[]> s_fields = new Dictionary<Type, FieldInfo[]>();
 		static bool s_inFrame, s_quitSent;
 		internal static double s_time;
-		internal static int s_frames;
 		internal static bool s_overUI;
 
 		/// <summary>Set by Application.Quit; run() stops, and OnApplicationQuit goes to all scripts at the end of that frame.</summary>
@@ -35,29 +33,27 @@ namespace UnityEngine
 		/// <summary>Application.internetReachability is ReachableViaLocalAreaNetwork when true, else NotReachable.</summary>
 		public static bool online;
 		public static string persistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-data");
-		/// <summary>Length in seconds of an Animator state the host gave no length (Animator.setClipLength).</summary>
+		/// <summary>Length in seconds of an Animator state.</summary>
 		public static float animationLength = 1f;
 		/// <summary>Exceptions thrown by scripts' messages and clicked listeners; each is also printed as one line.</summary>
 		public static readonly List<Exception> errors = new List<Exception>();
 
 		public static IEnumerable<GameObject> allObjects => live();
-		public static IEnumerable<string> loadedScenes { get { foreach (Scene s in s_loaded) yield return s.name; } }
 
 		public static void registerScene(string p_name, Action p_build) => s_builders[p_name] = p_build;
 		public static void seed(int p_seed) => Random.s_rng = new System.Random(p_seed);
 		public static void invokeNextFrame(Action a) => s_next.Add(a);
-		internal static void after(float delay, Action a) => s_timed.Add((s_time + delay, a));
 
 		/// <summary>Destroys everything without messages; clears scenes, time, input and queued work.</summary>
 		public static void reset()
 		{
 			foreach (GameObject go in s_objects) { go.destroyed = true; foreach (Component c in go.m_comps) c.destroyed = true; }
 			s_objects.Clear(); s_toDestroy.Clear(); s_sceneOps.Clear(); s_loaded.Clear(); s_builders.Clear();
-			s_next.Clear(); s_timed.Clear(); errors.Clear(); s_inputs.Clear(); s_keysNext.Clear(); s_keysNow.Clear();
+			s_next.Clear(); errors.Clear(); s_inputs.Clear(); s_keysNext.Clear(); s_keysNow.Clear();
 			s_active = s_building = null;
-			s_time = 0; s_frames = 0; s_inFrame = s_quitSent = quitRequested = online = s_overUI = false;
-			s_pressed = s_downNow = s_upNow = s_movedNow = false; s_pointer = Vector3.zero;
-			Time.fixedDeltaTime = 0.02f; animationLength = 1f; Physics2D.reset(); Screen.SetResolution(1280, 720, true); seed(0);
+			s_time = 0; s_inFrame = s_quitSent = quitRequested = online = s_overUI = false;
+			s_pressed = s_upNow = false; s_pointer = Vector3.zero;
+			Time.fixedDeltaTime = 0.02f; animationLength = 1f; Physics2D.reset(); seed(0);
 			Services.reset();
 		}
 
@@ -77,11 +73,9 @@ namespace UnityEngine
 			try
 			{
 				takeInput();
-				s_time += Time.fixedDeltaTime; s_frames++;
+				s_time += Time.fixedDeltaTime;
 				List<Action> now = s_next; s_next = new List<Action>();
 				foreach (Action a in now) guard(a);
-				for (int i = 0; i < s_timed.Count; i++)
-					if (s_timed[i].at <= s_time + 1e-6) { Action a = s_timed[i].act; s_timed.RemoveAt(i--); guard(a); }
 				startPending(); phase("FixedUpdate"); Physics2D.step(Time.fixedDeltaTime);
 				startPending(); phase("Update");
 				foreach (GameObject go in live())
@@ -94,7 +88,7 @@ namespace UnityEngine
 				phase("LateUpdate");
 				settle();
 			}
-			finally { s_inFrame = false; s_downNow = s_upNow = s_movedNow = false; s_keysNow.Clear(); }
+			finally { s_inFrame = false; s_upNow = false; s_keysNow.Clear(); }
 			if (quitRequested) quit();
 		}
 
@@ -252,7 +246,6 @@ namespace UnityEngine
 			foreach (var kv in map) if (kv.Key is Component c) copyFields(c, kv.Value, map);
 			root.name = src.name + "(Clone)";
 			root.m_tr.localPosition = place ? pos : src.m_tr.position;
-			root.m_tr.localRotation = place ? rot : src.m_tr.rotation;
 			if (!root.m_loading)
 			{
 				void wakeAll(GameObject g)
@@ -268,7 +261,7 @@ namespace UnityEngine
 
 		static GameObject clone(GameObject s, Transform parent, Dictionary<object, object> map)
 		{
-			var g = new GameObject(s.name) { tag = s.tag, layer = s.layer, hideFlags = s.hideFlags };
+			var g = new GameObject(s.name) { tag = s.tag, hideFlags = s.hideFlags };
 			g.m_active = s.m_active;
 			map[s] = g; map[s.m_tr] = g.m_tr;
 			if (parent != null) { g.m_tr.m_parent = parent; parent.m_kids.Add(g.m_tr); }
@@ -376,7 +369,7 @@ namespace UnityEngine
 		static readonly List<(int kind, Vector3 pos)> s_inputs = new List<(int, Vector3)>();
 		static readonly HashSet<KeyCode> s_keysNext = new HashSet<KeyCode>();
 		internal static readonly HashSet<KeyCode> s_keysNow = new HashSet<KeyCode>();
-		internal static bool s_pressed, s_downNow, s_upNow, s_movedNow;
+		internal static bool s_pressed, s_upNow;
 		internal static Vector3 s_pointer;
 
 		/// <summary>Mouse button / touch 0 goes down at that screen point (seen by the next frame).</summary>
@@ -393,8 +386,8 @@ namespace UnityEngine
 			while (s_inputs.Count > 0)
 			{
 				var (kind, pos) = s_inputs[0]; s_inputs.RemoveAt(0);
-				if (kind == 1 || (kind == 0 && s_pressed)) { s_movedNow |= s_pointer != pos; s_pointer = pos; continue; }
-				if (kind == 0) { s_pressed = s_downNow = true; s_pointer = pos; break; }
+				if (kind == 1 || (kind == 0 && s_pressed)) { s_pointer = pos; continue; }
+				if (kind == 0) { s_pressed = true; s_pointer = pos; break; }
 				if (s_pressed) { s_pressed = false; s_upNow = true; break; }
 			}
 		}

@@ -36,7 +36,7 @@ namespace UnityEngine
 
 			foreach (Rigidbody2D body in bodies)
 			{
-				if (body.isKinematic || !body.simulated) continue;
+				if (body.isKinematic) continue;
 				body.m_velocity += gravity * body.gravityScale * dt;
 				var mine = cols.FindAll(c => ReferenceEquals(owner[c], body) && !c.isTrigger);
 				var before = mine.ConvertAll(c => c.bounds.min.y);
@@ -91,9 +91,9 @@ namespace UnityEngine
 	public class Rigidbody2D : Component
 	{
 		internal Vector2 m_velocity;
-		public Vector2 velocity { get => m_velocity; set => m_velocity = value; }
-		public float gravityScale = 1, mass = 1;
-		public bool isKinematic, simulated = true;
+		public Vector2 velocity { set => m_velocity = value; }
+		public float gravityScale = 1;
+		public bool isKinematic;
 	}
 
 	/// <summary>Bounds: centre = transform.position + offset, no size (BoxCollider2D has one).</summary>
@@ -115,27 +115,18 @@ namespace UnityEngine
 
 	public class Collision2D
 	{
-		public Collider2D collider, otherCollider;
-		public GameObject gameObject => collider?.gameObject;
-		public Transform transform => collider?.transform;
-		public Rigidbody2D rigidbody => collider?.attachedRigidbody;
-		public Vector2 relativeVelocity;
 	}
 
 	public class Renderer : Component
 	{
 		public bool enabled = true;
-		public int sortingOrder;
-		public string sortingLayerName = "Default";
 		public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
 	}
 
 	/// <summary>Placeholder art: bounds are centred on the object with the host-set size (default 100 x 100).</summary>
 	public class SpriteRenderer : Renderer
 	{
-		public Sprite sprite;
 		public Color color = Color.white;
-		public bool flipX, flipY;
 		public Vector2 size = new Vector2(100, 100);
 		public override Bounds bounds => new Bounds(transform.position, size);
 	}
@@ -152,19 +143,17 @@ namespace UnityEngine
 
 	/// <summary>
 	/// Placeholder clips: Play(state) restarts that state; normalizedTime grows by deltaTime x speed / length
-	/// each frame (after Update). A state lasts Engine.animationLength unless setClipLength gave it a length.
+	/// each frame (after Update). A state lasts Engine.animationLength.
 	/// </summary>
 	public class Animator : Behaviour
 	{
 		public float speed = 1;
 		string m_state = "";
 		double m_time;
-		Dictionary<string, float> m_lengths = new Dictionary<string, float>();
 
 		/// <summary>The state playing ("" until the first Play), for the host's display.</summary>
 		public string state => m_state;
-		public void setClipLength(string p_state, float p_seconds) => m_lengths[p_state] = p_seconds;
-		float length(string s) => m_lengths.TryGetValue(s, out float l) ? l : Engine.animationLength;
+		float length(string s) => Engine.animationLength;
 
 		public void Play(string stateName, int layer = -1, float normalizedTime = 0)
 		{
@@ -179,33 +168,23 @@ namespace UnityEngine
 		internal void advance(float dt) => m_time += (double)dt * speed;
 	}
 
-	public class AudioClip : Object
-	{
-		/// <summary>Seconds a non-looping play lasts (placeholder, settable).</summary>
-		public float length = 1;
-	}
-
-	/// <summary>Silent: Play makes isPlaying true until Stop, or until the clip's length (1 s without a clip) passes unless loop.</summary>
+	/// <summary>Silent: Play makes isPlaying true until Stop, or until 1 s passes unless loop.</summary>
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
-		public bool loop, mute, playOnAwake;
-		public float volume = 1, pitch = 1;
+		public bool loop;
 		bool m_playing;
 		float m_played;
 		public bool isPlaying => m_playing;
 		public void Play() { m_playing = true; m_played = 0; }
 		public void Stop() => m_playing = false;
-		public void Pause() => m_playing = false;
 		internal void advance(float dt)
 		{
-			if (m_playing && !loop && (m_played += dt) >= (clip != null ? clip.length : 1f)) m_playing = false;
+			if (m_playing && !loop && (m_played += dt) >= 1f) m_playing = false;
 		}
 	}
 
 	public class Canvas : Behaviour
 	{
 		public int sortingOrder;
-		public bool overrideSorting;
 	}
 }

@@ -4,8 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine.UI
 {
-	public enum VerticalWrapMode { Truncate, Overflow }
-	public enum HorizontalWrapMode { Wrap, Overflow }
+	public enum VerticalWrapMode { Overflow = 1 }
 
 	public class Graphic : MonoBehaviour
 	{
@@ -15,9 +14,7 @@ namespace UnityEngine.UI
 	public class Text : Graphic
 	{
 		public string text = "";
-		public int fontSize = 14;
 		public VerticalWrapMode verticalOverflow;
-		public HorizontalWrapMode horizontalOverflow;
 	}
 
 	public class Image : Graphic
@@ -40,8 +37,6 @@ namespace UnityEngine.UI
 		{
 			readonly List<Action> m_calls = new List<Action>();
 			public void AddListener(Action a) => m_calls.Add(a);
-			public void RemoveListener(Action a) => m_calls.Remove(a);
-			public void RemoveAllListeners() => m_calls.Clear();
 			public void Invoke() { foreach (Action a in m_calls.ToArray()) a(); }
 		}
 		public ButtonClickedEvent onClick = new ButtonClickedEvent();
@@ -50,7 +45,6 @@ namespace UnityEngine.UI
 	public class CanvasScaler : MonoBehaviour
 	{
 		public Vector2 referenceResolution = new Vector2(800, 600);
-		public float matchWidthOrHeight;
 	}
 }
 
@@ -64,7 +58,6 @@ namespace UnityEngine.EventSystems
 			get { foreach (EventSystem e in FindObjectsOfType<EventSystem>()) if (e.enabled) return e; return null; }
 		}
 		/// <summary>True only while the host clicks a UI button (Engine.click).</summary>
-		public bool IsPointerOverGameObject() => Engine.s_overUI;
 		public bool IsPointerOverGameObject(int pointerId) => Engine.s_overUI;
 	}
 }
