@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Reflection;
 using Tools.Advertisement;
 using Tools.Utils;
 using UnityEngine;
@@ -229,6 +230,9 @@ public class MenuTests
 	{
 		Engine.reset();
 		Engine.online = true;
+		// AdsManager keeps the bridge it met first, which an earlier in-process game and the reset destroyed.
+		Type bridge = typeof(AdsManager).Assembly.GetType("Tools.Advertisement.AdsBridge");
+		typeof(AdsManager).GetField("m_adsBridge", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, bridge.GetProperty("instance").GetValue(null));
 		string called = "";
 		Action<AdsEventIds> on = id => AdsManager.registerCallback(id, () => called += id + " ");
 
