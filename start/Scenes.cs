@@ -564,7 +564,9 @@ public static class Scenes
 				box(obj("ObstacleTop", still.transform, 0, 44), 80, 2, false);
 				break;
 			case 's':
-				GameObject gum = art(obj("ObstacleSlow", null, x, GROUND_TOP + 10), 100, 20, true);
+				// A splat whose art is wider than its sticky middle (the collider): a jump-over counts within one
+				// art width of its origin (ObstacleSlow), and the top of a jump over it is 330 above that origin.
+				GameObject gum = art(obj("ObstacleSlow", null, x, GROUND_TOP + 10), 360, 20, true);
 				box(gum, 100, 20, true);
 				gum.AddComponent<ObstacleSlow>().slowObstacleType = SlowObstacleTypes.SOT_GUM;
 				break;

@@ -98,6 +98,12 @@ public class GameplayTests
 
 		// Without a jump the runner runs into it.
 		Assert.Contains("MainCharacter at (-400, -120) [Bump]", Host.shown(play("wait 6.5\nshow\n", "--level Course"), 1));
+
+		// A clean jump over the gum counts for its missions.
+		string jumped = Host.shown(play("wait 5.45\ntap\nwait 0.8\ntap\nwait 1.5\nclick pause\nshow\n", "--level Course", missions(7, 2, 12)), 1);
+		Assert.Contains("MainCharacter at (-400, -120) [Run]", jumped);
+		Assert.Contains("pause_mission1: Jump over a sticky gum (1/1)", jumped);
+		Assert.Contains("pause_mission2: Jump over 3 obstacles (1/3)", jumped);
 	}
 
 	[Fact]
