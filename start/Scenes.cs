@@ -18,6 +18,8 @@ using static Build;
 public static class Scenes
 {
 	const float GROUND_TOP = -200, RUNNER_X = -400, GRAVITY_SCALE = 3;
+	// Layers (Unity's user layers start at 8); everything else is on the default layer.
+	const int DEFAULT_LAYER = 0, GROUND_LAYER = 8, TUMBLEWEED_BASE_LAYER = 9;
 	// A segment's guide starts at x 1920 and loads the next segment at -1901, so each segment is 3821 long;
 	// its ground runs from the screen's left edge so that the next one joins where this one ends, and on for
 	// a screen's width more, so that the screen has ground until the next one has loaded.
@@ -184,8 +186,10 @@ public static class Scenes
 		box(roll, 60, 60, true);
 		roll.AddComponent<Rigidbody2D>().gravityScale = GRAVITY_SCALE;
 		roll.AddComponent<ObstacleRollCollider>();
-		// A thin solid base lets the falling copy come to rest on the ground.
-		box(obj("TumbleweedBase", roll.transform, 0, -29), 60, 2, false);
+		// A thin solid base lets the falling copy come to rest on the ground. Its layer meets the ground's alone,
+		// so that the runner meets the tumbleweed only through its trigger, and is hit once.
+		box(obj("TumbleweedBase", roll.transform, 0, -29), 60, 2, false).gameObject.layer = TUMBLEWEED_BASE_LAYER;
+		Physics2D.IgnoreLayerCollision(TUMBLEWEED_BASE_LAYER, DEFAULT_LAYER);
 		add<RollingObstaclesSpawner>(go, ("distanceTier", 60), ("count", 2), ("distanceGap", 10), ("spawnPerMinute", 0.25f), ("spawnPerMinutePercentage", 50));
 	}
 
@@ -537,6 +541,7 @@ public static class Scenes
 	static void ground(float p_left, float p_length)
 	{
 		GameObject go = art(obj("Ground", null, p_left + p_length / 2, GROUND_TOP - 50, "Ground"), p_length, 100);
+		go.layer = GROUND_LAYER;
 		box(go, p_length, 100, false);
 		go.AddComponent<PlatformNormal>();
 	}

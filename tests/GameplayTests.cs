@@ -123,6 +123,12 @@ public class GameplayTests
 		Assert.Contains("MainCharacter at (-400, -120) [Run]", jumped);
 		Assert.Contains("pause_mission1: Jump over 2 tumbleweeds (2/2)", jumped);
 		Assert.Contains("pause_mission2: Jump over 3 obstacles (2/3)", jumped);
+
+		// The board's free hit smashes one tumbleweed once: one destroy, and the runner runs on.
+		string smashed = Host.shown(play("wait 12.1\nclick pause\nshow\n", "--level Run --seed 24", missions(4, 12, 2)), 1);
+		Assert.Contains("MainCharacter at (-400, -120) [Run]", smashed);
+		Assert.Matches("Tumbleweed at .*\\[DESTROY\\]", smashed);
+		Assert.Contains("pause_mission2: Destroy 5 obstacles (1/5)", smashed);
 	}
 
 	[Fact]

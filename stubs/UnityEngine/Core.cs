@@ -64,6 +64,7 @@ namespace UnityEngine
 		[NonSerialized] internal bool m_active = true, m_keep, m_loading;
 		[NonSerialized] internal Engine.Scene m_scene;
 		public string tag = "Untagged";
+		public int layer;
 
 		public GameObject(string name)
 		{

@@ -261,7 +261,7 @@ namespace UnityEngine
 
 		static GameObject clone(GameObject s, Transform parent, Dictionary<object, object> map)
 		{
-			var g = new GameObject(s.name) { tag = s.tag, hideFlags = s.hideFlags };
+			var g = new GameObject(s.name) { tag = s.tag, layer = s.layer, hideFlags = s.hideFlags };
 			g.m_active = s.m_active;
 			map[s] = g; map[s.m_tr] = g.m_tr;
 			if (parent != null) { g.m_tr.m_parent = parent; parent.m_kids.Add(g.m_tr); }

@@ -9,14 +9,24 @@ namespace UnityEngine
 	/// lands on. When two enabled colliders start to touch (bounds), at least one with a Rigidbody2D and not
 	/// both of the same body, OnTriggerEnter2D(other) goes to each collider's object and to the object of the
 	/// body it belongs to, while both are still enabled; the pair is reported again only after it has separated.
+	/// Colliders on a pair of layers set by IgnoreLayerCollision neither carry nor touch each other.
 	/// </summary>
 	public static class Physics2D
 	{
 		/// <summary>World units are screen pixels (100 per metre): -981 units/s².</summary>
 		public static Vector2 gravity = new Vector2(0, -981f);
 		static HashSet<(Collider2D, Collider2D)> s_touching = new HashSet<(Collider2D, Collider2D)>();
+		static HashSet<(int, int)> s_ignoredLayers = new HashSet<(int, int)>();
 
-		internal static void reset() { gravity = new Vector2(0, -981f); s_touching.Clear(); }
+		internal static void reset() { gravity = new Vector2(0, -981f); s_touching.Clear(); s_ignoredLayers.Clear(); }
+
+		public static void IgnoreLayerCollision(int layer1, int layer2)
+		{
+			s_ignoredLayers.Add((layer1, layer2));
+			s_ignoredLayers.Add((layer2, layer1));
+		}
+
+		static bool ignored(Collider2D a, Collider2D b) => s_ignoredLayers.Contains((a.gameObject.layer, b.gameObject.layer));
 
 		static bool overlap(Bounds a, Bounds b) => a.min.x <= b.max.x && a.max.x >= b.min.x && a.min.y <= b.max.y && a.max.y >= b.min.y;
 
@@ -47,7 +57,7 @@ namespace UnityEngine
 					Bounds b = mine[i].bounds;
 					foreach (Collider2D o in cols)
 					{
-						if (o.isTrigger || ReferenceEquals(owner[o], body)) continue;
+						if (o.isTrigger || ReferenceEquals(owner[o], body) || ignored(mine[i], o)) continue;
 						Bounds ob = o.bounds;
 						if (b.min.x < ob.max.x && b.max.x > ob.min.x && b.min.y < ob.max.y && before[i] >= ob.max.y - 0.01f)
 							lift = Mathf.Max(lift, ob.max.y - b.min.y);
@@ -67,7 +77,7 @@ namespace UnityEngine
 				{
 					Collider2D a = cols[i], b = cols[j];
 					Rigidbody2D ra = owner[a], rb = owner[b];
-					if (((object)ra == null && (object)rb == null) || ReferenceEquals(ra, rb)) continue;
+					if (((object)ra == null && (object)rb == null) || ReferenceEquals(ra, rb) || ignored(a, b)) continue;
 					if (!overlap(a.bounds, b.bounds)) continue;
 					var key = a.id < b.id ? (a, b) : (b, a);
 					now.Add(key);
