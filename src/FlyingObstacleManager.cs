@@ -85,6 +85,7 @@ public class FlyingObstacleManager : MonoBehaviour {
     if (s_mustReset) {
       s_mustReset = false;
 
+      if (m_sprFlyObsInstance != null) Destroy(m_sprFlyObsInstance);
       repositionWarningSign();
       repositionFlyingObstacle();
       enableDisplay(false);

@@ -145,6 +145,11 @@ public class GameplayTests
 		string dodged = Host.shown(play("wait 11.5\ntap\nwait 1\nclick pause\nshow\n", "--level Run --seed 26", missions(5, 2, 12)), 1);
 		Assert.Contains("MainCharacter at (-400, -120) [Run]", dodged);
 		Assert.Contains("pause_mission1: Dodge 2 hawks (1/2)", dodged);
+
+		// A run that ends while a hawk flies leaves none in the next run.
+		output = play("wait 10.9\nshow\nclick pause\nclick replay\nclick confirm\nwait 1.5\ntap\nwait 1\nshow\n", "--level Run --seed 26");
+		Assert.Contains("Obstacle_Flying_1(Clone)", Host.shown(output, 1));
+		Assert.DoesNotContain("Obstacle_Flying", Host.shown(output, 2));
 	}
 
 	[Fact]
