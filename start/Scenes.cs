@@ -79,7 +79,7 @@ public static class Scenes
 	{
 		GameObject go = obj("IntroScreen", null);
 		GameObject logo = art(obj("IntroLogo", go.transform), 500, 250);
-		add<IntroScreen>(go, ("m_secondsTilIntroHide", 3), ("m_fadeSpeed", 1f), ("m_introLogo", logo), ("m_flurryApiKey", ""));
+		add<IntroScreen>(go, ("m_secondsTilIntroHide", 3), ("m_fadeSpeed", 1f), ("m_introLogo", logo), ("m_flurryApiKey", "demo-flurry-key"));
 	}
 
 	static void ads()

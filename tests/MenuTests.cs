@@ -206,6 +206,7 @@ public class MenuTests
 		string output = Host.play(MENU + "pause on\npause off\nfocus lost\nfocus back\nclick shop\nwait 1\nclick powerUp\nclick buyBurrito\nclick shop_back\n"
 			+ "click play\nwait 1\nclick normal\nwait 20\nclick mainmenu\nwait 1\nkey escape\nclick confirm\n", "", saved("\"tacosTotal\":1000"));
 
+		Assert.Contains("Initializing flurry analytics with api key demo-flurry-key", output);
 		Assert.StartsWith("Flurry logEvent: 002 {param1={ SubEvent : \"AppStart\" }", output.Substring(output.IndexOf("Flurry logEvent")));
 		foreach(string e in new[] { "AppStart", "ScreenEnter", "ScreenExit", "UsedItem", "GameComplete", "Transaction", "ShopEntry", "Purchase", "AppInterrupt", "AppResume", "AppExit" })
 		{
