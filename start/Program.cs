@@ -74,11 +74,11 @@ public static class Program
 			else Console.WriteLine("error: wait needs a number of seconds");
 			break;
 		case "click":
-			if(!Engine.click(arg)) Console.WriteLine("error: no active, interactable button named " + arg);
+			if(!Engine.click(arg, pressable)) Console.WriteLine("error: no active, interactable button named " + arg);
 			break;
 		case "tap":
 			// A button that covers the screen takes the tap, as the UI would; otherwise the game sees it.
-			if(Scenes.FULL_SCREEN_BUTTONS.Any(Engine.click)) { Engine.frame(); Engine.frame(); break; }
+			if(Scenes.FULL_SCREEN_BUTTONS.Any(name => Engine.click(name, pressable))) { Engine.frame(); Engine.frame(); break; }
 			Engine.pointerDown(center); Engine.frame();
 			Engine.pointerUp(); Engine.frame();
 			break;
@@ -118,6 +118,13 @@ public static class Program
 
 	static bool onScreen(GameObject p_go) { Vector3 p = p_go.transform.position; return onScreen(p, p); }
 
+	// What a finger can press: an enabled, interactable button on screen (click, tap and show keep to it).
+	static bool pressable(GameObject p_go)
+	{
+		Button button = p_go.GetComponent<Button>();
+		return onScreen(p_go) && button != null && button.enabled && button.interactable;
+	}
+
 	// Prints what the screen shows: texts, buttons one can press, pictures and sprites in view, and sounds.
 	static void show()
 	{
@@ -131,7 +138,7 @@ public static class Program
 			if(image != null && image.enabled && image.sprite != null)
 				Console.WriteLine("  image  " + go.name + ": " + image.sprite.name + (image.fillAmount < 1 ? " fill " + image.fillAmount.ToString("0.##", CultureInfo.InvariantCulture) : ""));
 		}
-		string buttons = string.Join(" ", live.Where(go => onScreen(go) && go.GetComponent<Button>() != null && go.GetComponent<Button>().interactable).Select(go => go.name));
+		string buttons = string.Join(" ", live.Where(pressable).Select(go => go.name));
 		if(buttons.Length > 0) Console.WriteLine("  press  " + buttons);
 		foreach(GameObject go in live)
 		{

@@ -48,7 +48,9 @@ public class FlowTests
 	[Fact]
 	public void FirstPlayGoesThroughTheTutorialIntoARun()
 	{
-		string output = Host.play("wait 4\nclick play\nshow\nclick next\nshow\nclick next\nshow\nclick close\nwait 1\nshow\ntap\nwait 0.1\nshow\nwait 1\nshow\nwait 1\nshow\n");
+		// A tap before the start panel has slid on, and a click on the main menu's play button that has slid
+		// off, press nothing.
+		string output = Host.play("wait 4\nclick play\nshow\nclick next\nshow\nclick next\nshow\nclick close\ntap\nwait 1\nshow\ntap\nwait 0.1\nshow\nwait 1\nshow\nwait 1\nclick play\nshow\n");
 
 		Assert.Contains("press  mission settings shop play next", Host.shown(output, 1));
 		Assert.Contains("play prev next", Host.shown(output, 2));
@@ -60,6 +62,7 @@ public class FlowTests
 		Assert.Contains("[Jump]", Host.shown(output, 5));
 		string early = Host.shown(output, 6), later = Host.shown(output, 7);
 		Assert.Contains("MainCharacter at (-400, -120) [Run]", later);
+		Assert.Contains("error: no active, interactable button named play", output);
 		Assert.DoesNotContain("initial_mission1", later);
 		Assert.True(number(later, "action_score") > number(early, "action_score"));
 	}

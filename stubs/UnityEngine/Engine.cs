@@ -393,14 +393,14 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Presses the active, enabled, interactable Button on the first active object of that name:
-		/// EventSystem.IsPointerOverGameObject is true while its onClick listeners run. False if there is none.
+		/// Presses the active, enabled, interactable Button on the first active object of that name that the host
+		/// can press: EventSystem.IsPointerOverGameObject is true while its onClick listeners run. False if there is none.
 		/// </summary>
-		public static bool click(string p_objectName)
+		public static bool click(string p_objectName, Func<GameObject, bool> p_canPress)
 		{
 			foreach (GameObject go in snapshot())
 			{
-				if (go.name != p_objectName || !go.activeInHierarchy) continue;
+				if (go.name != p_objectName || !go.activeInHierarchy || !p_canPress(go)) continue;
 				UI.Button b = go.GetComponent<UI.Button>();
 				if (b == null || !b.enabled || !b.interactable) continue;
 				s_overUI = true;
