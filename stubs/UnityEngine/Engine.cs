@@ -393,8 +393,9 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Presses the active, enabled, interactable Button on the first active object of that name that the host
-		/// can press: EventSystem.IsPointerOverGameObject is true while its onClick listeners run. False if there is none.
+		/// Presses the Button on the first active object of that name that the host's rule p_canPress accepts (it
+		/// holds only for objects with a Button): EventSystem.IsPointerOverGameObject is true while its onClick
+		/// listeners run. False if there is none.
 		/// </summary>
 		public static bool click(string p_objectName, Func<GameObject, bool> p_canPress)
 		{
@@ -402,7 +403,6 @@ namespace UnityEngine
 			{
 				if (go.name != p_objectName || !go.activeInHierarchy || !p_canPress(go)) continue;
 				UI.Button b = go.GetComponent<UI.Button>();
-				if (b == null || !b.enabled || !b.interactable) continue;
 				s_overUI = true;
 				try { b.onClick.Invoke(); }
 				catch (Exception e) { report(e); }
