@@ -53,11 +53,9 @@ public class MainCharacterAnimationController : MonoBehaviour
 	{
 		if(s_instance != null)
 		{
-			// The length is read before Play, so it belongs to the state that was playing before
-			// the switch, not the new one.
-			s_instance.m_animLength = s_instance.m_animator.GetCurrentAnimatorStateInfo(0).length;
 			s_instance.m_animation = p_animation;
 			s_instance.m_animator.Play(p_animation);
+			s_instance.m_animLength = s_instance.m_animator.GetCurrentAnimatorStateInfo(0).length;
 			s_instance.m_currAnimSpeed = s_instance.m_animator.speed;
 		}
 	}
@@ -93,9 +91,8 @@ public class MainCharacterAnimationController : MonoBehaviour
 	{
 		if(s_instance.m_animator.GetCurrentAnimatorStateInfo(0).IsName(p_animationName))
 		{
-			// This compares normalizedTime (1.0 is one full loop) with the clip length in seconds,
-			// so "finished" only matches after that many loops.
-			if(s_instance.m_animator.GetCurrentAnimatorStateInfo(0).normalizedTime >= s_instance.m_animator.GetCurrentAnimatorStateInfo(0).length)
+			// normalizedTime reaches 1.0 at the end of one full play of the clip.
+			if(s_instance.m_animator.GetCurrentAnimatorStateInfo(0).normalizedTime >= 1.0f)
 			{
 				return true;
 			}
@@ -130,15 +127,14 @@ public class MainCharacterAnimationController : MonoBehaviour
 	// ----------------------------------------
 	public static void pause(bool p_value)
 	{
-		// Calling pause(true) twice overwrites m_prevAnimSpeed with 0, so the following unpause
-		// leaves the animator stopped.
+		// A pause already pending keeps its saved speed, and an unpause with none pending does nothing.
 		if(p_value == true)
 		{
-			s_instance.m_prevAnimSpeed = s_instance.m_currAnimSpeed;
+			if(s_instance.m_prevAnimSpeed == 0.0f) s_instance.m_prevAnimSpeed = s_instance.m_currAnimSpeed;
 			s_instance.m_currAnimSpeed = 0.0f;
 			s_instance.m_animator.speed = s_instance.m_currAnimSpeed;
 		}
-		else
+		else if(s_instance.m_prevAnimSpeed > 0.0f)
 		{
 			s_instance.m_animator.speed = s_instance.m_prevAnimSpeed;
 			s_instance.m_currAnimSpeed = s_instance.m_prevAnimSpeed;

@@ -117,6 +117,27 @@ public class RulesTests
 	}
 
 	[Fact]
+	public void TheRunnersAnimationFinishesAfterOnePlayAndAPauseKeepsItsSpeed()
+	{
+		Animator animator = null;
+		load(newDataPath(), () => { GameObject go = new GameObject("MainCharacter"); animator = go.AddComponent<Animator>(); go.AddComponent<MainCharacterAnimationController>(); });
+		Engine.animationLength = 2;
+		MainCharacterAnimationController.playAnimation("Trip");
+		Engine.run(1.9f);
+		Assert.False(MainCharacterAnimationController.getIsCurrentAnimationFinishedByName("Trip"));
+		Engine.run(0.2f);
+		Assert.True(MainCharacterAnimationController.getIsCurrentAnimationFinishedByName("Trip"));
+
+		// A second pause keeps the speed saved by the first; an unpause with no pause changes nothing.
+		MainCharacterAnimationController.pause(true);
+		MainCharacterAnimationController.pause(true);
+		MainCharacterAnimationController.pause(false);
+		Assert.Equal(1, animator.speed);
+		MainCharacterAnimationController.pause(false);
+		Assert.Equal(1, animator.speed);
+	}
+
+	[Fact]
 	public void ParametersGiveTheDefaultForAnAbsentKey()
 	{
 		Parameters args = new Parameters();
