@@ -89,9 +89,8 @@ public class MainCharacterPower : MonoBehaviour
             break;
 
             case PowerTypes.POW_BOARD:
-                // Undoes the board bonus by taking off 10% of the current speed. For example, 100
-                // becomes 110 with the board and then 99, not 100, when it ends.
-                float l_currSpeed = MainCharacter.getCurrentSpeed() - (MainCharacter.getCurrentSpeed() * 0.1f);
+                // Undoes the board bonus: 100 becomes 110 with the board and 100 again when it ends.
+                float l_currSpeed = MainCharacter.getCurrentSpeed() / 1.1f;
                 MainCharacter.setSpeed(l_currSpeed);
                 MainCharacterAnimationController.playAnimation("Run");
             break;
@@ -112,8 +111,7 @@ public class MainCharacterPower : MonoBehaviour
 		// The multiplier icon is halved on every activation, even when no double score was active.
 		int l_coinValue = PowerUpBehavior.s_instance.getMultiplierIconValue() / 2;
 		PowerUpBehavior.s_instance.setMultiplierIconValue(l_coinValue);
-		// The extra score multiplier is reset to 1 here; double score sets it back to 2 on each
-		// tick of its update.
+		// The extra score multiplier is reset to 1 here; double score sets it back to 2 below.
 		GameManager.setAdditionalScoreMultiplier(1);
 
 		switch(s_instance.m_currPower)
@@ -133,6 +131,7 @@ public class MainCharacterPower : MonoBehaviour
 
 			case PowerTypes.POW_DOUBLESCORE:
 				RagingBull.setIsLeftBehind(true);
+				GameManager.setAdditionalScoreMultiplier(2);
 			break;
 
 			case PowerTypes.POW_NORMAL_DASH:
@@ -292,10 +291,7 @@ public class MainCharacterPower : MonoBehaviour
 			m_currSec++;
 			if(m_currSec >= m_duration)
 			{
-				// The board's 10% is removed here before NONE is activated; the switch in
-				// activatePower then sees BOARD as the current power and removes another 10%.
-				float l_currSpeed = MainCharacter.getCurrentSpeed() - (MainCharacter.getCurrentSpeed() * 0.1f);
-				MainCharacter.setSpeed(l_currSpeed);
+				// The switch in activatePower sees BOARD as the current power and removes its 10%.
 				activatePower(PowerTypes.POW_NONE, 0);
 			}
 		}
@@ -322,8 +318,6 @@ public class MainCharacterPower : MonoBehaviour
 			}
 			else
 			{
-				// The multiplier is set to 2 on each whole-second tick, so the first second of
-				// double score runs at 1.
 				GameManager.setAdditionalScoreMultiplier(2);
 			}
 		}

@@ -13,6 +13,7 @@ public class ObstacleFly : Movable {
 
   public float moveSpeed;
   private float m_screenLeftLimitX;
+  private bool m_isDestroyed;
 
   void Start() {
     // Clones made during a revive remove themselves; Start still runs to the end this frame.
@@ -59,9 +60,9 @@ public class ObstacleFly : Movable {
     if (this.transform.position.x <= m_screenLeftLimitX) {
       Destroy(this.gameObject);
 
-      // A dodge counts only if the runner was not tripped, bumped or run over when the obstacle
-      // leaves the screen.
-      if (MainCharacter.getCurrentState() != MainCharacter.MainCharacterStates.MCS_TRIP &&
+      // A dodge counts only if the obstacle was not destroyed and the runner was not tripped,
+      // bumped or run over when the obstacle leaves the screen.
+      if (!m_isDestroyed && MainCharacter.getCurrentState() != MainCharacter.MainCharacterStates.MCS_TRIP &&
         MainCharacter.getCurrentState() != MainCharacter.MainCharacterStates.MCS_BUMP &&
         MainCharacter.getCurrentState() != MainCharacter.MainCharacterStates.MCS_BULL_RAN_OVER) {
         MissionsManager.getInstance().addToMissionProgress(MissionEnums.ObjectiveActions.DODGE,
@@ -71,6 +72,7 @@ public class ObstacleFly : Movable {
 	}
 
   public void destroy() {
+    m_isDestroyed = true;
     MissionsManager.getInstance().addToMissionProgress(MissionEnums.ObjectiveActions.DESTROY_OBSTACLES, MissionEnums.ObjectiveTargets.OBSTACLE, 1);
     MissionsManager.getInstance().addToMissionProgress(MissionEnums.ObjectiveActions.DESTROY_OBSTACLES, MissionEnums.ObjectiveTargets.NONE, 1);
     switch(MainCharacterPower.getCurrentActivePower()) {

@@ -145,6 +145,10 @@ public class GameplayTests
 		string dodged = Host.shown(play("wait 11.5\ntap\nwait 1\nclick pause\nshow\n", "--level Run --seed 26", missions(5, 2, 12)), 1);
 		Assert.Contains("MainCharacter at (-400, -120) [Run]", dodged);
 		Assert.Contains("pause_mission1: Dodge 2 hawks (1/2)", dodged);
+		// A hawk smashed by a rush counts as destroyed, not as dodged too.
+		string smashed = Host.shown(play("wait 11\nswipe right\nwait 1.3\nclick pause\nshow\n", "--level Run --seed 26", missions(5, 2, 12)), 1);
+		Assert.Contains("pause_mission1: Dodge 2 hawks (0/2)", smashed);
+		Assert.Contains("pause_mission3: Destroy 5 obstacles (1/5)", smashed);
 
 		// A run that ends while a hawk flies leaves none in the next run.
 		output = play("wait 10.9\nshow\nclick pause\nclick replay\nclick confirm\nwait 1.5\ntap\nwait 1\nshow\n", "--level Run --seed 26");
@@ -214,6 +218,9 @@ public class GameplayTests
 		Assert.Matches("ObstacleStill at .*\\[DESTROY\\]", hit);
 		Assert.Contains("MainCharacter at (-400, -120) [Run]", hit);
 		Assert.DoesNotContain("board_icon", hit);
+		// Run out by its duration, the board takes its 10% back once: as fast as a run without it.
+		output = play("wait 9\nshow\nwait 0.5\nshow\n", "--level Run --seed 1");
+		Assert.InRange(at(Host.shown(output, 1), "Taco")[0] - at(Host.shown(output, 2), "Taco")[0], 285, 300);
 
 		// Double score: the multiplier doubles, in green, for 8 seconds.
 		output = play("wait 9\nshow\nwait 8\nshow\n", "--level Run --seed 13");
