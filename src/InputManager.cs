@@ -46,7 +46,7 @@ public class InputManager : MonoBehaviour {
 	private bool getIsOverHUDObject(){
 		bool retVal = false;
 		if(m_hud != null){
-			retVal = m_hud.IsPointerOverGameObject(Input.GetTouch(0).fingerId);
+			retVal = m_hud.IsPointerOverGameObject(Input.touchCount > 0 ? Input.GetTouch(0).fingerId : -1);
 		}
 		return retVal;
 	}

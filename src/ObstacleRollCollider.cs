@@ -16,8 +16,7 @@ public class ObstacleRollCollider : MonoBehaviour {
   private float m_gravityScale;
   private float m_animSpeed;
   /// <summary>
-  /// Stays zero, so movement resumes with zero velocity after a pause and only gravity brings it
-  /// back.
+  /// The velocity saved by a pause, given back on resume.
   /// </summary>
   private Vector2 m_oldVelocity = Vector2.zero;
 
@@ -39,6 +38,7 @@ public class ObstacleRollCollider : MonoBehaviour {
       // The flag makes the freeze run once per pause, not every frame.
       if (!m_isPaused) { // means we are currently in paused state
         m_isPaused = true;
+        m_oldVelocity = this.GetComponent<Rigidbody2D>().velocity;
         this.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
         this.GetComponent<Rigidbody2D>().gravityScale = 0;
         this.GetComponent<Animator>().speed = 0;

@@ -22,11 +22,8 @@ public class PlatformSpecial : Movable
     {
         if(p_coll2d.name == "BottomCollider")
         {
-            // Run is already handled here, so the height check in the next branch is never
-            // reached.
             if (MainCharacter.getCurrentState() == MainCharacter.MainCharacterStates.MCS_FALL 
-                || MainCharacter.getCurrentState() == MainCharacter.MainCharacterStates.MCS_DROP
-                || MainCharacter.getCurrentState() == MainCharacter.MainCharacterStates.MCS_RUN)
+                || MainCharacter.getCurrentState() == MainCharacter.MainCharacterStates.MCS_DROP)
             {
                 gameObject.GetComponentInChildren<Animator>().Play(ANIMATION_BOUNCE);
                 AudioManager.playSFX(11, false, false);

@@ -150,9 +150,7 @@ public class PowerUpBehavior : MonoBehaviour
     {   
         if (m_timerActive)
         {
-            // Uses the fixed timestep rather than the frame time, so the drain rate follows the
-            // physics step setting, not real time.
-            m_currDT += Time.fixedDeltaTime;
+            m_currDT += Time.deltaTime;
 
             // Needs an exact 1; fillAmount is clamped to 0..1, so overshoot still reaches exactly
             // 1, and the expiry is seen one step after that.

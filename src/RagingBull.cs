@@ -209,12 +209,13 @@ public class RagingBull : MonoBehaviour
                 moveAtSpeed(gameObject, collidedMoveSpeed);
             }
 
-            // Once fully past the right screen edge the charge ends and the bull returns to its
-            // off-screen left start.
+            // Once fully past the right screen edge the charge ends, its sounds stop and the bull
+            // returns to its off-screen left start.
             if (transform.position.x > Screen.currentResolution.width/2 + GetComponentInChildren<SpriteRenderer>().bounds.size.x)
             {
                 m_isCharging = false;
                 reposition();
+                stopSFX();
             }
         }
 

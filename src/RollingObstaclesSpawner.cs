@@ -9,14 +9,15 @@ using Assets.Gameplay;
 public class RollingObstaclesSpawner : MonoBehaviour {
 
     /// <summary>
-    /// Set by the static reset and consumed on the next Update, so every spawner in the scene
-    /// restarts its tier and timer.
+    /// Counted up by the static reset; each spawner restarts its tier and timer on its next Update
+    /// that sees a count it has not seen.
     /// </summary>
-    private static bool s_mustReset = false;
+    private static int s_resetCount = 0;
+    private int m_resetsSeen;
 
     public static void reset()
     {
-        s_mustReset = true;
+        s_resetCount++;
     }
 
     [Tooltip("The distance travelled(Meters) before spawning")]
@@ -119,9 +120,9 @@ public class RollingObstaclesSpawner : MonoBehaviour {
 
     void Update ()
     {
-        if (s_mustReset)
+        if (m_resetsSeen != s_resetCount)
         {
-            s_mustReset = false;
+            m_resetsSeen = s_resetCount;
             m_currentDistanceTier = distanceTier;
             m_currDT = 0;
         }

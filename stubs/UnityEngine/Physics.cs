@@ -101,7 +101,7 @@ namespace UnityEngine
 	public class Rigidbody2D : Component
 	{
 		internal Vector2 m_velocity;
-		public Vector2 velocity { set => m_velocity = value; }
+		public Vector2 velocity { get => m_velocity; set => m_velocity = value; }
 		public float gravityScale = 1;
 		public bool isKinematic;
 	}
