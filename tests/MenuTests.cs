@@ -275,6 +275,14 @@ public class MenuTests
 		Assert.Equal("ON_VIDEO_FINISHED ON_INTERSTITIAL_FINISHED ", called);
 		Assert.False(AdsManager.isVideoReady());
 
+		// Branobex initializes with only interstitials, or only banners, too.
+		AdsManager.initialize(AdProviderId.AD_PROVIDER_BRANOBEX, args(AdBranobexConstants.INTERSTITIAL_ADS, new ArrayList { new AdBranobexIntersAd() }));
+		Engine.frame();
+		Assert.True(AdsManager.isInitialized());
+		AdsManager.initialize(AdProviderId.AD_PROVIDER_BRANOBEX, args(AdBranobexConstants.BANNER_ADS, new ArrayList { new AdBranobexBannerAd() }));
+		Engine.frame();
+		Assert.True(AdsManager.isInitialized());
+
 		// Branobex reports nothing ready and no interstitial back; its video fails at once.
 		called = "";
 		AdsManager.initialize(AdProviderId.AD_PROVIDER_BRANOBEX, args(AdBranobexConstants.BANNER_ADS, new ArrayList { new AdBranobexBannerAd() },

@@ -331,9 +331,9 @@ namespace Tools.Advertisement.Branobex
 
       AdBranobexBannerAd[] bannerAds = null;
 
-      // If BANNER_ADS is absent, getArrayList returns its null default and ToArray throws.
+      // If BANNER_ADS is absent, there is no banner list (null).
       // Elements of any other type make ToArray throw rather than being filtered out.
-      bannerAds = p_params.getArrayList("BANNER_ADS", null).ToArray(typeof(AdBranobexBannerAd)) as AdBranobexBannerAd[];
+      bannerAds = p_params.getArrayList("BANNER_ADS", null) != null ? p_params.getArrayList("BANNER_ADS", null).ToArray(typeof(AdBranobexBannerAd)) as AdBranobexBannerAd[] : null;
       
       return bannerAds;
     }
@@ -347,9 +347,9 @@ namespace Tools.Advertisement.Branobex
 
       AdBranobexIntersAd[] interstitialAds = null;
 
-      // Same rule as the banner list: the key must be present and every element must be an
+      // Same rule as the banner list: an absent key gives null, and every element must be an
       // AdBranobexIntersAd.
-      interstitialAds = p_params.getArrayList("INTERSTITIAL_ADS", null).ToArray(typeof(AdBranobexIntersAd)) as AdBranobexIntersAd[];
+      interstitialAds = p_params.getArrayList("INTERSTITIAL_ADS", null) != null ? p_params.getArrayList("INTERSTITIAL_ADS", null).ToArray(typeof(AdBranobexIntersAd)) as AdBranobexIntersAd[] : null;
 
       return interstitialAds;
     }
