@@ -236,6 +236,9 @@ public class MenuTests
 		typeof(AdsManager).GetField("m_adsBridge", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, bridge.GetProperty("instance").GetValue(null));
 		string called = "";
 		Action<AdsEventIds> on = id => AdsManager.registerCallback(id, () => called += id + " ");
+		// Switched-off kinds go on to continue, whether an ad is ready or not.
+		Action showDisabled = () => { AdsManager.isVideoEnabled(false); AdsManager.isInterstitialEnabled(false);
+			on(AdsEventIds.ON_VIDEO_CONTINUE); on(AdsEventIds.ON_INTERSTITIAL_CONTINUE); AdsManager.showVideo(); AdsManager.showInterstitial(); };
 
 		// Unity Ads: every zone is ready once initialized; a shown video reports finished on the next frame.
 		AdsManager.initialize(AdProviderId.AD_PROVIDER_UNITYADS, args(AdUnityConstants.ANDROID_APP_ID, "app"));
@@ -274,6 +277,8 @@ public class MenuTests
 		Engine.frame();
 		Assert.Equal("ON_VIDEO_FINISHED ON_INTERSTITIAL_FINISHED ", called);
 		Assert.False(AdsManager.isVideoReady());
+		showDisabled();
+		Assert.Equal("ON_VIDEO_FINISHED ON_INTERSTITIAL_FINISHED ON_VIDEO_CONTINUE ON_INTERSTITIAL_CONTINUE ", called);
 
 		// Branobex initializes with only interstitials, or only banners, too.
 		AdsManager.initialize(AdProviderId.AD_PROVIDER_BRANOBEX, args(AdBranobexConstants.INTERSTITIAL_ADS, new ArrayList { new AdBranobexIntersAd() }));
@@ -309,5 +314,9 @@ public class MenuTests
 		on(AdsEventIds.ON_INTERSTITIAL_FAILED);
 		AdsManager.showInterstitial();
 		Assert.Equal("ON_INTERSTITIAL_FAILED ", called);
+		showDisabled();
+		AdsManager.initialize(AdProviderId.AD_PROVIDER_UNITYADS, args(AdUnityConstants.ANDROID_APP_ID, "app"));
+		showDisabled();
+		Assert.Equal("ON_INTERSTITIAL_FAILED ON_VIDEO_CONTINUE ON_INTERSTITIAL_CONTINUE ON_VIDEO_CONTINUE ON_INTERSTITIAL_CONTINUE ", called);
 	}
 }

@@ -264,11 +264,10 @@ namespace Tools.Advertisement.Admob
 		public override void showInterstitial (string p_adName)
 		{
 			// if interstitial is ready
-			if(!canShowInterstitial())
+			if(m_isInterstitialEnabled && !canShowInterstitial())
 			{
-				// Readiness is checked before the enabled flag. As a result, a disabled
-				// interstitial that is not loaded fires the failed callback rather than the
-				// continue callback.
+				// Readiness is checked only while enabled, so a disabled interstitial, loaded or
+				// not, goes on to the continue callback below.
 				if( null != m_onInterstitialFailed)
 				{
 					m_onInterstitialFailed();

@@ -182,12 +182,12 @@ namespace Tools.Advertisement.Chartboost
 
     /// <summary>
     /// Exactly one one-shot callback runs on each early exit and is then cleared, so it fires at
-    /// most once per registration. A missing cache reports failure even when video is disabled,
-    /// because that check comes first.
+    /// most once per registration. A missing cache reports failure only while video is enabled;
+    /// disabled video reports continue.
     /// </summary>
     public override void showVideo(string p_adName)
     {
-      if (canShowVideo() == false)
+      if (m_isVideoEnabled == true && canShowVideo() == false)
       {
         if (m_onVideoFailed != null)
         {
@@ -213,12 +213,12 @@ namespace Tools.Advertisement.Chartboost
     }
 
     /// <summary>
-    /// Same order as showVideo: a missing cache reports failure, disabled reports continue,
+    /// Same as showVideo: when enabled, a missing cache reports failure; disabled reports continue;
     /// otherwise show.
     /// </summary>
     public override void showInterstitial(string p_adName)
     {
-      if (canShowInterstitial() == false)
+      if (m_isInterstitialEnabled == true && canShowInterstitial() == false)
       {
         if (m_onInterstitialFailed != null)
         {

@@ -168,7 +168,7 @@ namespace Tools.Advertisement.UnityAds
         {
             // Failure callbacks are one-shot: each is cleared after it fires, so the caller must
             // register it again before the next show.
-            if (!this.canShowAds(DEFAULT_VIDEO_ZONE))
+            if (this.m_isVideoEnabled && !this.canShowAds(DEFAULT_VIDEO_ZONE))
             {
                 if (this.m_onVideoFailed != null)
                 {
@@ -215,7 +215,7 @@ namespace Tools.Advertisement.UnityAds
         public override void showInterstitial(string p_adName)
         {
             // Same one-shot failure reporting as showVideo, using the interstitial callbacks.
-            if (!this.canShowAds(DEFAULT_INTERSTITIAL_ZONE))
+            if (this.m_isInterstitialEnabled && !this.canShowAds(DEFAULT_INTERSTITIAL_ZONE))
             {
                 if (this.m_onInterstitialFailed != null)
                 {
