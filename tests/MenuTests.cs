@@ -318,5 +318,22 @@ public class MenuTests
 		AdsManager.initialize(AdProviderId.AD_PROVIDER_UNITYADS, args(AdUnityConstants.ANDROID_APP_ID, "app"));
 		showDisabled();
 		Assert.Equal("ON_INTERSTITIAL_FAILED ON_VIDEO_CONTINUE ON_INTERSTITIAL_CONTINUE ON_VIDEO_CONTINUE ON_INTERSTITIAL_CONTINUE ", called);
+
+		// On an iPhone each provider takes its iOS ids.
+		Services.reset();
+		Engine.online = true;
+		Application.platform = RuntimePlatform.IPhonePlayer;
+		called = "";
+		AdsManager.initialize(AdProviderId.AD_PROVIDER_UNITYADS, args(AdUnityConstants.IOS_APP_ID, "ios"));
+		Engine.run(0.2f);
+		Assert.True(AdsManager.isInitialized());
+		AdsManager.initialize(AdProviderId.AD_PROVIDER_ADMOB, args(AdAdmobConstants.IOS_AD_UNIT_ID, "b", AdAdmobConstants.IOS_INTERSTITIAL_UNIT_ID, "i"));
+		AdsManager.loadBanner();
+		AdsManager.loadInterstitial();
+		Engine.run(0.2f);
+		Assert.True(AdsManager.isInitialized());
+		AdsManager.initialize(AdProviderId.AD_PROVIDER_CHARTBOOST, args(AdChartboostConstants.IOS_APP_ID, "a", AdChartboostConstants.IOS_APP_SIGNATURE, "s"));
+		Engine.run(0.2f);
+		Assert.True(AdsManager.isInitialized());
 	}
 }

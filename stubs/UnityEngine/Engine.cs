@@ -54,6 +54,7 @@ namespace UnityEngine
 			s_time = 0; s_inFrame = s_quitSent = quitRequested = online = s_overUI = false;
 			s_pressed = s_upNow = false; s_pointer = Vector3.zero;
 			Time.fixedDeltaTime = 0.02f; animationLength = 1f; Physics2D.reset(); seed(0);
+			Application.platform = RuntimePlatform.Android;
 			Services.reset();
 		}
 

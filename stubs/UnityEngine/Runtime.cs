@@ -31,10 +31,10 @@ namespace UnityEngine
 
 	public class AsyncOperation { }
 
-	/// <summary>The device the game targets (Android); scene loads go to Engine and happen at the end of the frame.</summary>
+	/// <summary>The device the game targets (Android, unless a test sets platform); scene loads go to Engine and happen at the end of the frame.</summary>
 	public static class Application
 	{
-		public static RuntimePlatform platform => RuntimePlatform.Android;
+		public static RuntimePlatform platform = RuntimePlatform.Android;
 		public static bool isEditor => false;
 		public static string persistentDataPath => Engine.persistentDataPath;
 		public static NetworkReachability internetReachability =>

@@ -4,7 +4,7 @@ namespace Tools.Advertisement
     {
         public const string DEBUG_MODE = "DEBUG_MODE";
         /// <summary>
-        /// getAppId reads only the Android key.
+        /// getAppId reads this key, or IOS_APP_ID on the iPhone.
         /// </summary>
         public const string ANDROID_APP_ID = "ANDROID_APP_ID";
         public const string IOS_APP_ID = "IOS_APP_ID";

@@ -594,9 +594,8 @@ namespace Tools.Advertisement.Admob
 				return false;
 			}
 
-			// Only the Android unit ids are validated, whatever the platform. An iOS build without
-			// Android ids never subscribes to events.
-			return canInitializeAdmobAndroid();
+			// The unit ids of the current platform are validated.
+			return Application.platform == RuntimePlatform.IPhonePlayer ? canInitializeAdmobIos() : canInitializeAdmobAndroid();
 		}
 
 		/// <summary>
@@ -650,10 +649,10 @@ namespace Tools.Advertisement.Admob
 		/// <summary>
 		/// Determines weather to initialize Admob for iOS platform
 		/// </summary>
-		/// <returns>always false</returns>
+		/// <returns>true if data is supported</returns>
 		bool canInitializeAdmobIos()
 		{
-			return false;
+			return !string.IsNullOrEmpty(m_iosAdUnitId) && !string.IsNullOrEmpty(m_iosInterstitialUnitId);
 		}
 	}
 }

@@ -35,8 +35,8 @@ namespace Tools.Advertisement.Chartboost
     private double m_initLastInterval = 0f;
 
     /// <summary>
-    /// Both Android and iOS credentials are passed to the SDK init, but only the Android pair is
-    /// checked before initializing.
+    /// Both Android and iOS credentials are passed to the SDK init, but only the current platform's
+    /// pair is checked before initializing.
     /// </summary>
     private string m_androidAppId = null;
     private string m_androidAppSignature = null;
@@ -439,16 +439,17 @@ namespace Tools.Advertisement.Chartboost
         return false;
       }
 
-      // android specifics
-      if (string.IsNullOrEmpty(m_androidAppId))
+      // platform specifics
+      bool isIos = Application.platform == RuntimePlatform.IPhonePlayer;
+      if (string.IsNullOrEmpty(isIos ? m_iosAppId : m_androidAppId))
       {
-        Log.warning("[TOOLS] " + "Android App Id not specified!");
+        Log.warning("[TOOLS] " + (isIos ? "iOS" : "Android") + " App Id not specified!");
         return false;
       }
 
-      if (string.IsNullOrEmpty(m_androidAppSignature))
+      if (string.IsNullOrEmpty(isIos ? m_iosAppSignature : m_androidAppSignature))
       {
-        Log.warning("[TOOLS] " + "Android App Signature not specified!");
+        Log.warning("[TOOLS] " + (isIos ? "iOS" : "Android") + " App Signature not specified!");
         return false;
       }
 

@@ -595,8 +595,8 @@ namespace Tools.Advertisement.UnityAds
             // variables
             string appId = null;
 
-            // get the app id argument
-            appId = p_params.getString(AdUnityConstants.ANDROID_APP_ID, null);
+            // get the app id argument of the current platform
+            appId = p_params.getString(Application.platform == RuntimePlatform.IPhonePlayer ? AdUnityConstants.IOS_APP_ID : AdUnityConstants.ANDROID_APP_ID, null);
 
             return appId;    
         }
