@@ -319,7 +319,7 @@ public class MenuTests
 		showDisabled();
 		Assert.Equal("ON_INTERSTITIAL_FAILED ON_VIDEO_CONTINUE ON_INTERSTITIAL_CONTINUE ON_VIDEO_CONTINUE ON_INTERSTITIAL_CONTINUE ", called);
 
-		// On an iPhone each provider takes its iOS ids.
+		// On an iPhone each provider takes its iOS ids; a skipped Unity Ads interstitial has been seen, so it finishes.
 		Services.reset();
 		Engine.online = true;
 		Application.platform = RuntimePlatform.IPhonePlayer;
@@ -327,6 +327,11 @@ public class MenuTests
 		AdsManager.initialize(AdProviderId.AD_PROVIDER_UNITYADS, args(AdUnityConstants.IOS_APP_ID, "ios"));
 		Engine.run(0.2f);
 		Assert.True(AdsManager.isInitialized());
+		UnityEngine.Advertisements.Advertisement.userSkips = true;
+		AdsManager.showInterstitial();
+		on(AdsEventIds.ON_INTERSTITIAL_FINISHED);
+		Engine.frame();
+		Assert.Equal("ON_INTERSTITIAL_FINISHED ", called);
 		AdsManager.initialize(AdProviderId.AD_PROVIDER_ADMOB, args(AdAdmobConstants.IOS_AD_UNIT_ID, "b", AdAdmobConstants.IOS_INTERSTITIAL_UNIT_ID, "i"));
 		AdsManager.loadBanner();
 		AdsManager.loadInterstitial();

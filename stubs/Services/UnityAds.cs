@@ -11,13 +11,14 @@ namespace UnityEngine.Advertisements
 	}
 
 	/// <summary>Initialized once Initialize was called and the device has been online; online, every zone is ready;
-	/// Show answers resultCallback on the next frame: Finished if the zone was ready, else Failed.</summary>
+	/// Show answers resultCallback on the next frame: Finished (Skipped if userSkips) if the zone was ready, else Failed.</summary>
 	public static class Advertisement
 	{
 		public enum DebugLevel { None }
 
 		public static DebugLevel debugLevel;
 
+		public static bool userSkips;
 		static string s_gameId;
 		static bool s_initialized;
 
@@ -38,7 +39,7 @@ namespace UnityEngine.Advertisements
 
 		public static void Show(string p_zone, ShowOptions p_options)
 		{
-			ShowResult result = IsReady(p_zone) ? ShowResult.Finished : ShowResult.Failed;
+			ShowResult result = !IsReady(p_zone) ? ShowResult.Failed : userSkips ? ShowResult.Skipped : ShowResult.Finished;
 			Engine.invokeNextFrame(() => { if (p_options != null && p_options.resultCallback != null) p_options.resultCallback(result); });
 		}
 
@@ -46,7 +47,7 @@ namespace UnityEngine.Advertisements
 		{
 			debugLevel = DebugLevel.None;
 			s_gameId = null;
-			s_initialized = false;
+			s_initialized = userSkips = false;
 		}
 	}
 }

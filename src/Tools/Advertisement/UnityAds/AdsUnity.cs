@@ -433,7 +433,8 @@ namespace Tools.Advertisement.UnityAds
                 // show result skipped
                 case ShowResult.Skipped:
                     {
-                        // Only video has a skipped callback.
+                        // Only video has a skipped callback; a skipped interstitial has been
+                        // seen, so it finishes.
                         if (this.m_isVideoShowing && this.m_onVideoSkipped != null)
                         {
                             this.m_onVideoSkipped();
@@ -441,6 +442,15 @@ namespace Tools.Advertisement.UnityAds
                             this.m_onVideoSkipped = null;
 
                             this.m_isVideoShowing = false;
+                        }
+
+                        if (this.m_isInterstitialShowing && this.m_onInterstitialFinished != null)
+                        {
+                            this.m_onInterstitialFinished();
+
+                            this.m_onInterstitialFinished = null;
+
+                            this.m_isInterstitialShowing = false;
                         }
 
                         break;
