@@ -86,7 +86,7 @@ namespace Tools.Advertisement
 		public void Update()
 		{
 			if(m_adProvider != null)
-				m_adProvider.update(Time.deltaTime);
+				m_adProvider.update(Time.deltaTime * 1000f);
 		}
 
 		//--------------------------------
