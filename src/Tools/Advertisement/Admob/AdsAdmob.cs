@@ -94,7 +94,7 @@ namespace Tools.Advertisement.Admob
 			AdMobLocation _bannerPos= AdMobLocation.BottomCenter;
 
 			// Read the initialization parameters
-			testDevices = p_args.getArrayList("TEST_DEVICES", null) != null ? p_args.getArrayList("TEST_DEVICES", null).ToArray() as string[] : null;
+			testDevices = p_args.getArrayList("TEST_DEVICES", null) != null ? p_args.getArrayList("TEST_DEVICES", null).ToArray(typeof(string)) as string[] : null;
 			_androidAdUnitId	= p_args.getString("ANDROID_AD_UNIT_ID", null);
 			_androidInterId		= p_args.getString("ANDROID_INTERSTITIAL_UNIT_ID", null);
 			_iosAdUnitId		= p_args.getString("IOS_AD_UNIT_ID", null);
