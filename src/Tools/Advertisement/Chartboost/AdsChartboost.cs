@@ -278,7 +278,7 @@ namespace Tools.Advertisement.Chartboost
     }
 
     /// <summary>
-    /// Polls the SDK about every 0.1 s in real time until both ad types are cached, then marks the
+    /// Polls the SDK about every 0.1 s in real time until each enabled ad type is cached, then marks the
     /// back end initialized. Example: last poll at 2.00 s gives the next one at or after 2.10 s.
     /// </summary>
     public override void update(float p_deltaTimeMs)
@@ -294,8 +294,8 @@ namespace Tools.Advertisement.Chartboost
 
       if (curTime >= intervalFrame)
       {
-        bool isInterstitialReady = Chartboost.hasCachedInterstitial(m_interstitialLocation);
-        bool isVideoReady = Chartboost.hasCachedRewardedVideo(m_videoLocation);
+        bool isInterstitialReady = m_isInterstitialEnabled == false || Chartboost.hasCachedInterstitial(m_interstitialLocation);
+        bool isVideoReady = m_isVideoEnabled == false || Chartboost.hasCachedRewardedVideo(m_videoLocation);
 
         if (isInterstitialReady == true && isVideoReady == true)
         {
