@@ -91,9 +91,9 @@ namespace Tools.Advertisement.UnityAds
 
             // get parameters
             appId = this.getAppId(p_args);
-            // Debug mode defaults to true when the key is absent and is passed to Initialize as
-            // the test-mode flag.
-            this.m_isDebugMode = p_args.getBool(AdUnityConstants.DEBUG_MODE, true);
+            // Debug mode defaults to true when the key or the parameters are absent and is passed
+            // to Initialize as the test-mode flag.
+            this.m_isDebugMode = p_args == null || p_args.getBool(AdUnityConstants.DEBUG_MODE, true);
 
             // check if app id is not null
             if (this.canInitializeUnityAds(appId))
