@@ -505,6 +505,10 @@ namespace Tools.Advertisement.UnityAds
                         break;
                     }
             }
+
+            // The ad has ended, so neither stays showing when no callback was registered for it.
+            this.m_isVideoShowing = false;
+            this.m_isInterstitialShowing = false;
         }
 
         /// <summary>
