@@ -32,10 +32,8 @@ public static class Program
 
 		if(script != null && !File.Exists(script)) { Console.Error.WriteLine("no such script: " + script); return 2; }
 
-		// The save code appends its file name to persistentDataPath without a separator, so the path
-		// given ends with one to keep the save file inside the folder.
 		Directory.CreateDirectory(data);
-		Engine.persistentDataPath = data + Path.DirectorySeparatorChar;
+		Engine.persistentDataPath = data;
 		Engine.online = online;
 		if(seed >= 0) Engine.seed(seed);
 

@@ -21,7 +21,7 @@ public class RulesTests
 	{
 		string dir = Path.Combine(Path.GetTempPath(), "rules-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(dir);
-		return dir + "/";
+		return dir;
 	}
 
 	internal static void load(string p_dataPath, Action p_build)
@@ -41,7 +41,7 @@ public class RulesTests
 	public void SaveRoundTripsAndFallsBackToDefaults()
 	{
 		string dir = newDataPath();
-		string file = dir + SaveManager.SAVE_FILE_NAME + SaveManager.SAVE_EXT_NAME;
+		string file = Host.saveFile(dir);
 
 		loadSave(dir);
 		Assert.True(File.Exists(file));
@@ -111,7 +111,7 @@ public class RulesTests
 		OnlineShopManager.getInstance().receivePurchaseStatus("0:2:guest");
 
 		Assert.Equal(13, SaveManager.getSaveDataManager().getEnergyDrinkStockCount());
-		Assert.Contains("\"energyDrinkStockCtr\":13", File.ReadAllText(Engine.persistentDataPath + SaveManager.SAVE_FILE_NAME + SaveManager.SAVE_EXT_NAME));
+		Assert.Contains("\"energyDrinkStockCtr\":13", File.ReadAllText(Host.saveFile(Engine.persistentDataPath)));
 		Assert.True(OkPopUpUI.s_instance.gameObject.activeSelf);
 		Assert.Empty(Engine.errors);
 	}
