@@ -41,8 +41,8 @@ public class SaveManager : MonoBehaviour
 
     /// <summary>
     /// A missing, unreadable or unparsable file falls to the catch, which replaces the data with
-    /// defaults and writes them out. FromJson returns null for empty text, so that case also gets
-    /// defaults.
+    /// defaults; they are written out unless the file is there but could not be read, which is left
+    /// as it is. FromJson returns null for empty text, so that case also gets defaults.
     /// </summary>
     public static void load()
     {
@@ -58,10 +58,11 @@ public class SaveManager : MonoBehaviour
                 s_instance.m_saveDataMngr.setSaveData(loadedData);
             }
         }
-        catch
+        catch (System.Exception e)
         {
             s_instance.m_saveDataMngr.setSaveData(new SaveData());
-            save();
+            if (e is FileNotFoundException || !(e is IOException || e is System.UnauthorizedAccessException))
+                save();
         }
     }
 

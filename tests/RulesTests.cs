@@ -58,6 +58,11 @@ public class RulesTests
 		Assert.Equal(77, data.getTacosTotalCount());
 		Assert.False(data.getIsBgmEnabled());
 
+		// A save that cannot be read for now (another process holds it) is left as it is.
+		using (new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.Read)) loadSave(dir);
+		Assert.Empty(Engine.errors);
+		Assert.Contains("\"topScore\":1234", File.ReadAllText(file));
+
 		File.WriteAllText(file, "{ not json");
 		loadSave(dir);
 		Assert.Equal(0, SaveManager.getSaveDataManager().getTopScore());
