@@ -156,9 +156,9 @@ public class InitialPhaseUI : MonoBehaviour
 		for(int i=0; i<(SaveManager.getSaveDataManager().getMissions().Length); i++)
 		{
 			int objectiveNumber = SaveManager.getSaveDataManager().getObjectiveNumberByMissionIndex(i);
-			// Unlike the results screen this has no negative objective check, so an empty slot
-			// would index out of range.
-			m_missions[i].text = MissionsManager.getInstance().objectiveDescriptions[objectiveNumber].ToString();
+			// As on the results screen, a negative objective number marks an empty slot, which shows
+			// blank text.
+			m_missions[i].text = objectiveNumber < 0 ? string.Empty : MissionsManager.getInstance().objectiveDescriptions[objectiveNumber].ToString();
 		}
 	}
 

@@ -22,11 +22,11 @@ public class MissionScreenUI : MonoBehaviour
 		{
 			int objectiveNumber = SaveManager.getSaveDataManager().getObjectiveNumberByMissionIndex(i);
 			// Each line shows description plus "(progress/target)", such as "(3/10)"; a negative
-			// objective number would index out of range.
-			int targetAmount = MissionsManager.getInstance().objectiveTargetValues[objectiveNumber];
+			// objective number marks an empty slot, which shows blank text.
+			int targetAmount = objectiveNumber < 0 ? 0 : MissionsManager.getInstance().objectiveTargetValues[objectiveNumber];
 			int currentProgress = MissionsManager.getInstance().getMissionProgress(i);
 			
-			m_missions[i].text = MissionsManager.getInstance().objectiveDescriptions[objectiveNumber].ToString() + " (" + currentProgress + "/" + targetAmount + ")";
+			m_missions[i].text = objectiveNumber < 0 ? string.Empty : MissionsManager.getInstance().objectiveDescriptions[objectiveNumber].ToString() + " (" + currentProgress + "/" + targetAmount + ")";
 		}
 		
 		// The text is filled before the screen is activated so no stale missions appear.

@@ -273,6 +273,11 @@ public class GameplayTests
 		string screen = Host.shown(output, 3);
 		Assert.Contains("text   missions_mission1: Collect 10 tacos (10/10)", screen);
 		Assert.Contains("text   missions_mission3: Jump over 3 obstacles (0/3)", screen);
+
+		// A slot left empty once every objective is used up shows blank on each screen.
+		output = play("click pause\nshow\nclick home\nclick confirm\nwait 1\nclick mission\nshow\n", "--level Run", missions(0, -1, 2));
+		Assert.Matches("pause_mission1: .*\n  text   pause_mission3: ", Host.shown(output, 1));
+		Assert.Matches("missions_mission1: .*\n  text   missions_mission3: ", Host.shown(output, 2));
 	}
 
 	[Fact]
