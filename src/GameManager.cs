@@ -608,7 +608,12 @@ public class GameManager : MonoBehaviour
 			}
 			else
 			{
-				processInterstitialAdBehavior();
+				// Waits up to adsInterstitialTimeout seconds for the interstitial, then goes on without it.
+				m_forceShowInterstitialDT += Time.deltaTime;
+				if(m_forceShowInterstitialDT >= adsInterstitialTimeout)
+				{
+					processInterstitialAdBehavior();
+				}
 			}
 		}
 	}

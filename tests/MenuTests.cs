@@ -198,6 +198,24 @@ public class MenuTests
 		Assert.Contains("text   mm_bestscore:", Host.shown(offline, 2));
 		Assert.Contains("[TOOLS] Interstitial Failed Network Error", offline);
 		Assert.DoesNotContain("Interstitial Complete", offline);
+
+		// A retry after a run waits for an interstitial still loading (the network drops a second) up to the timeout, 10 s.
+		RulesTests.load(RulesTests.newDataPath(), () => { });
+		Scenes.register(false, true);
+		Engine.loadFirstScene("Intro");
+		Engine.run(5);
+		GameManager.setCurrentPhase(Assets.Gameplay.GameEnums.MainScreenPhases.MSP_OVER);
+		SaveManager.getSaveDataManager().getSaveData().isGameRetry = true;
+		Engine.online = true;
+		Engine.frame();
+		GameManager.retryGame();
+		Engine.online = false;
+		Engine.run(1);
+		Assert.Equal(Assets.Gameplay.GameEnums.MainScreenPhases.MSP_OVER, GameManager.getCurrentPhase());
+		Engine.online = true;
+		Engine.run(1);
+		Assert.Equal(Assets.Gameplay.GameEnums.MainScreenPhases.MSP_INITIAL, GameManager.getCurrentPhase());
+		Assert.Empty(Engine.errors);
 	}
 
 	[Fact]
