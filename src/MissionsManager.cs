@@ -58,9 +58,9 @@ public class MissionsManager : MonoBehaviour {
 			int burritoLvl = SaveManager.getSaveDataManager().getCurrentBurritoUpgradeLevel();
 			int boardLvl = SaveManager.getSaveDataManager().getCurrentBoardUpgradeLevel();
 			int scoreLvl = SaveManager.getSaveDataManager().getCurrentDoubleScoreUpgradeLevel();
-			if(burritoLvl > boardLvl && burritoLvl > scoreLvl){
+			if(burritoLvl >= boardLvl && burritoLvl >= scoreLvl){
 				return burritoLvl;
-			}else if(boardLvl > scoreLvl && boardLvl > burritoLvl){
+			}else if(boardLvl >= scoreLvl && boardLvl >= burritoLvl){
 				return boardLvl;
 			}else if(scoreLvl > burritoLvl && scoreLvl > boardLvl){
 				return scoreLvl;

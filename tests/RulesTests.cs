@@ -100,6 +100,12 @@ public class RulesTests
 		data.setNewObjective(1, missions.objectiveActions.Length - 1);
 		Assert.Equal(-1, missions.setNewMission(2));
 		Assert.Equal(0, missions.getMissionProgress(2));
+
+		// Objective 15 (upgrade a power-up to level 2) shows the highest upgrade level, also when levels tie.
+		data.setNewObjective(2, 15);
+		data.incrementBurritoUpgradeLevel();
+		data.incrementBoardUpgradeLevel();
+		Assert.Equal(1, missions.getMissionProgress(2));
 	}
 
 	[Fact]
