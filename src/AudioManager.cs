@@ -43,14 +43,20 @@ public class AudioManager : MonoBehaviour {
 	}
 
 	public static void stopBGM(){
+		if (s_instance == null)
+			return;
 		s_instance.BGMs[s_instance.m_currBgmIdx].Stop();
 	}
 	
 	public static void stopBGM(int p_bgmId){
+		if (s_instance == null)
+			return;
 		s_instance.BGMs[p_bgmId].Stop();
 	}
 	
 	public static void stopCurrentBGM(){
+		if (s_instance == null)
+			return;
 		s_instance.BGMs[s_instance.m_currBgmIdx].Stop();
 	}
 	/// <summary>
