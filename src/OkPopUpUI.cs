@@ -52,13 +52,13 @@ public class OkPopUpUI : MonoBehaviour
     void Start()
     {
         s_instance = this;
-        gameObject.SetActive(false);
 
         if (m_promptText != null)
         {
             m_promptText.verticalOverflow = VerticalWrapMode.Overflow;
             m_defaultMsg = m_promptText.text;
         }
+        gameObject.SetActive(false);
     }
     
     #endregion
