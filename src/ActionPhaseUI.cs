@@ -97,11 +97,13 @@ public class ActionPhaseUI : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Each enable allows the plus-five icon to animate once more.
+	/// Each enable allows the plus-five icon to animate once more, from its delay and start position.
 	/// </summary>
 	void OnEnable(){
 		m_plusFiveIcon.gameObject.SetActive(false);
 		m_plusFiveHasAnimated = false;
+		m_time = 0;
+		m_plusFiveIcon.transform.position = (Vector2)m_multiplierIcon.transform.position;
 	}
 
 	// Update is called once per frame
