@@ -78,6 +78,7 @@ public class ResumeCountdown : MonoBehaviour
     {
         m_startCountdown = true;
         m_currSec = countDownSeconds;
+        m_currDT = 0f;
         gameObject.SetActive(true);
    }
 
