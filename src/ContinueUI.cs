@@ -69,7 +69,7 @@ public class ContinueUI : MonoBehaviour
 			{
 				m_currDT = 0;
 				m_countDownTime--;
-				// Starting at 4 the text shows 3, 2, 1 and the fourth tick ends the run, so the
+				// Starting at 4 the text shows 3, 2, 1, 0 and the fourth tick ends the run, so the
 				// panel lasts about four seconds.
 				if(m_countDownTime <= 0)
 				{
@@ -85,7 +85,7 @@ public class ContinueUI : MonoBehaviour
 				}
 				else
 				{
-					m_countdownText.text = m_countDownTime.ToString();
+					m_countdownText.text = (m_countDownTime-1).ToString();
 					AudioManager.playSFX(12, false, false);
 				}
 

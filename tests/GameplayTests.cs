@@ -321,7 +321,7 @@ public class GameplayTests
 		string refused = Host.shown(output, 5);
 		Assert.Contains("text   ok_text: You do not have enough energy drinks.", refused);
 		Assert.Contains("text   continue_countdown: 3", refused);
-		Assert.Contains("text   continue_countdown: 2", Host.shown(output, 6));
+		Assert.Contains("text   continue_countdown: 1", Host.shown(output, 6));
 		Assert.DoesNotContain("ok_text", Host.shown(output, 6));
 	}
 }
