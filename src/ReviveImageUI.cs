@@ -23,13 +23,14 @@ public class ReviveImageUI : MonoBehaviour
         if (m_currSec > 0)
         {
             m_currDT += Time.deltaTime;
-            // The object disables itself after the first tick, so Update stops there. A duration
-            // above 1 leaves m_currSec non-zero, and the countdown picks up again the next time
-            // the object is enabled.
+            // Each second counts m_currSec down; once it reaches 0, after displayDuration seconds,
+            // the object disables itself, so Update stops there.
             if (m_currDT > 1f)
             {
                 m_currDT = 0f;
                 m_currSec--;
+                if (m_currSec > 0)
+                    return;
                 gameObject.SetActive(false);
 
                 // ActionPhaseUI.s_instance must already be set when this runs, or it throws.
