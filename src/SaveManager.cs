@@ -33,7 +33,7 @@ public class SaveManager : MonoBehaviour
     /// </summary>
     public static void save()
     {
-        using (StreamWriter writer = new StreamWriter(File.Open(Path.Combine(Application.persistentDataPath, SAVE_FILE_NAME + SAVE_EXT_NAME), FileMode.Create)))
+        using (StreamWriter writer = new StreamWriter(File.Open(s_instance.getSaveDataPath(), FileMode.Create)))
         {
             writer.Write(JsonUtility.ToJson(s_instance.m_saveDataMngr.getSaveData()));
         }
@@ -48,7 +48,7 @@ public class SaveManager : MonoBehaviour
     {
         try
         {
-            using (StreamReader reader = new StreamReader(File.Open(Path.Combine(Application.persistentDataPath, SAVE_FILE_NAME + SAVE_EXT_NAME), FileMode.Open)))
+            using (StreamReader reader = new StreamReader(File.Open(s_instance.getSaveDataPath(), FileMode.Open)))
             {
                 SaveData loadedData = JsonUtility.FromJson<SaveData>(reader.ReadToEnd());
                 if (loadedData == null)
