@@ -71,7 +71,7 @@ public class MainCharacter : MonoBehaviour {
     private float m_groundY;
     private float m_currJumpSpeed;
     private float m_jumpDT;
-    private float m_starAnimtDT;
+    private float m_startAnimDT;
     private float m_gameOverDT;
     private float m_gameOverSec;
     private float m_beforeJumpLastY;
@@ -243,11 +243,11 @@ public class MainCharacter : MonoBehaviour {
     /// taco is used, so a refused rush never uses one.
     /// </summary>
     public static void rush() {
-        PowerTypes m_tempPower = MainCharacterPower.getCurrentActivePower();
-        if (m_tempPower == PowerTypes.POW_MEGA_DASH
-            || m_tempPower == PowerTypes.POW_NORMAL_DASH
-            || m_tempPower == PowerTypes.POW_BOARD
-            || m_tempPower == PowerTypes.POW_BURRITO) {
+        PowerTypes activePower = MainCharacterPower.getCurrentActivePower();
+        if (activePower == PowerTypes.POW_MEGA_DASH
+            || activePower == PowerTypes.POW_NORMAL_DASH
+            || activePower == PowerTypes.POW_BOARD
+            || activePower == PowerTypes.POW_BURRITO) {
             return;
         }
         if (s_instance.currState == MainCharacterStates.MCS_TRIP
@@ -317,11 +317,11 @@ public class MainCharacter : MonoBehaviour {
             || s_instance.currState == MainCharacterStates.MCS_BULL_RAN_OVER) {
             return 0;
         }
-        float m_currentSpeed = 0.0f;
+        float currentSpeed = 0.0f;
         if (s_instance != null) {
-            m_currentSpeed = s_instance.m_currSpeed;
+            currentSpeed = s_instance.m_currSpeed;
         }
-        return m_currentSpeed;
+        return currentSpeed;
     }
 
     public static void setSpeed(float p_speed) {
@@ -500,8 +500,8 @@ public class MainCharacter : MonoBehaviour {
     }
 
     public static void setAlpha(float p_alphaValue) {
-        Color m_c = s_instance.GetComponentInChildren<SpriteRenderer>().color;
-        s_instance.GetComponentInChildren<SpriteRenderer>().color = new Color(m_c.r, m_c.g, m_c.b, p_alphaValue);
+        Color color = s_instance.GetComponentInChildren<SpriteRenderer>().color;
+        s_instance.GetComponentInChildren<SpriteRenderer>().color = new Color(color.r, color.g, color.b, p_alphaValue);
     }
 
     /// <summary>
@@ -510,13 +510,13 @@ public class MainCharacter : MonoBehaviour {
     /// </summary>
     public static void reset() {
         s_instance.currState = MainCharacterStates.MCS_NONE;
-        s_instance.m_starAnimtDT = 0;
+        s_instance.m_startAnimDT = 0;
         s_instance.m_currSpeed = 0;
         s_instance.m_prevSpeed = 0;
         s_instance.meterPerSecond = 0;
         s_instance.m_timerDT = 0;
         s_instance.currMeterRan = 0;
-        s_instance.m_starAnimtDT = 0;
+        s_instance.m_startAnimDT = 0;
         s_instance.m_gameOverDT = 0;
         s_instance.m_gameOverSec = 0;
 
@@ -588,18 +588,18 @@ public class MainCharacter : MonoBehaviour {
         }
         // Only direct children are searched. A missing child leaves its field null, and
         // enableRushTrail, the dash trails and pause would then throw when they use it.
-        foreach (Transform m_child in this.transform) {
-            if (m_child.name == AURA_EFFECT) {
-                this.m_auraEffect = m_child.gameObject;
+        foreach (Transform child in this.transform) {
+            if (child.name == AURA_EFFECT) {
+                this.m_auraEffect = child.gameObject;
             }
-            if (m_child.name == MEGA_DASH_TRAIL) {
-                this.m_megaDashTrail = m_child.gameObject;
+            if (child.name == MEGA_DASH_TRAIL) {
+                this.m_megaDashTrail = child.gameObject;
             }
-            if (m_child.name == NORMAL_DASH_TRAIL) {
-                this.m_normDashTrail = m_child.gameObject;
+            if (child.name == NORMAL_DASH_TRAIL) {
+                this.m_normDashTrail = child.gameObject;
             }
-            if (m_child.name == RUSH_TRAIL) {
-                this.m_rushTrail = m_child.gameObject;
+            if (child.name == RUSH_TRAIL) {
+                this.m_rushTrail = child.gameObject;
             }
         }
     }
@@ -663,11 +663,11 @@ public class MainCharacter : MonoBehaviour {
     /// meterPerSecond of 300, meterPerSecond here becomes 2 and currMeterRan rises by 2 once per
     /// second of accumulated fixed time.
     /// </summary>
-    private void updateDistanceTravelled(float m_time = 0.0f) {
+    private void updateDistanceTravelled(float p_time = 0.0f) {
         if (GameManager.getCurrentPhase() != MainScreenPhases.MSP_OVER) {
             if (m_currSpeed > 0) {
                 this.meterPerSecond = this.m_currSpeed / GameManager.getInstance().meterPerSecond;
-                this.m_timerDT += m_time;
+                this.m_timerDT += p_time;
                 // Resetting to zero instead of subtracting 1 drops the overshoot, so the interval
                 // runs slightly longer than one second; a zero game meterPerSecond would make the
                 // division produce infinity.
@@ -686,13 +686,13 @@ public class MainCharacter : MonoBehaviour {
     private void updateState(float p_time = 0.0f) {
         switch (this.currState) {
             case MainCharacterStates.MCS_START:
-                this.m_starAnimtDT += p_time;
+                this.m_startAnimDT += p_time;
                 // The startled intro must outlast the normalized clip length plus 1.75 seconds and
                 // must also have finished playing before the bull is marked left behind and
                 // running begins.
-                if (this.m_starAnimtDT > MainCharacterAnimationController.getCurrentAnimationFramesLengthNormalizedTime() + 1.75f) {
+                if (this.m_startAnimDT > MainCharacterAnimationController.getCurrentAnimationFramesLengthNormalizedTime() + 1.75f) {
                     if (MainCharacterAnimationController.getIsCurrentAnimationFinishedByName("Startled") == true) {
-                        this.m_starAnimtDT = 0;
+                        this.m_startAnimDT = 0;
                         RagingBull.setIsLeftBehind(true);
                         MainCharacterAnimationController.playAnimation("Run");
                     }
@@ -719,12 +719,12 @@ public class MainCharacter : MonoBehaviour {
                 // Bump and trip end the run after at least three whole seconds have been counted
                 // and the matching animation has finished. If the animation is not finished at the
                 // third second, the check repeats every further second.
-                bool m_animFinished = false;
+                bool animFinished = false;
                 if (s_instance.currState == MainCharacterStates.MCS_TRIP) {
-                    m_animFinished = MainCharacterAnimationController.getIsCurrentAnimationFinishedByName("Trip");
+                    animFinished = MainCharacterAnimationController.getIsCurrentAnimationFinishedByName("Trip");
                 }
                 else if (s_instance.currState == MainCharacterStates.MCS_BUMP) {
-                    m_animFinished = MainCharacterAnimationController.getIsCurrentAnimationFinishedByName("Bump");
+                    animFinished = MainCharacterAnimationController.getIsCurrentAnimationFinishedByName("Bump");
                 }
                 if (currState == MainCharacterStates.MCS_TRIP) {
                     // The trip clip is restarted if something else replaced it, so the finished
@@ -738,7 +738,7 @@ public class MainCharacter : MonoBehaviour {
                     this.m_gameOverDT = 0;
                     this.m_gameOverSec += 1;
                     if (this.m_gameOverSec >= 3) {
-                        if (m_animFinished) {
+                        if (animFinished) {
                             this.m_gameOverSec = 0;
                             GameManager.setCurrentPhase(MainScreenPhases.MSP_OVER, false);
                             enableKinematics(false);

@@ -67,7 +67,7 @@ public class MainCharacterAnimationController : MonoBehaviour
 	// ----------------------------------------
 	public static string getCurrentAnimation()
 	{
-		// Unlike playAnimation, this and the other getters have no null guard and fail if Awake
+		// Unlike playAnimation, this and the other getters but getCurrentAnimationFrame have no null guard and fail if Awake
 		// has not run yet.
 		return s_instance.m_animation;
 	}

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Assets.Utils.Audio;
 
 /// <summary>
 /// Trigger under the character's feet that decides how a landing changes the movement state.
@@ -91,7 +92,7 @@ public class MainCharacterBottomCollider : MonoBehaviour
 			// --- Falling --- //
 			case MainCharacter.MainCharacterStates.MCS_FALL:
 				// The landing sound plays for any of the three tags, before the branch on the tag.
-				AudioManager.playSFX(18);
+				AudioManager.playSFX(AudioConstants.SFX_GROUND_LAND);
 				if(p_coll2d.tag == "Obstacle_Still")
 				{
 					MainCharacter.enableKinematics(true);
@@ -112,12 +113,12 @@ public class MainCharacterBottomCollider : MonoBehaviour
 				// Falling always ends in running, using the landed object's Y whatever the tag
 				// was.
 				MainCharacter.run(p_coll2d.gameObject.transform.position.y);
-				m_collider = p_coll2d as Collider2D;
+				m_collider = p_coll2d;
 			break;
 
 			// --- Dropping --- //
 			case MainCharacter.MainCharacterStates.MCS_DROP:
-				AudioManager.playSFX(18);
+				AudioManager.playSFX(AudioConstants.SFX_GROUND_LAND);
 				// Dropping onto a platform goes through it: the character is lowered by the
 				// platform's box height and falls again instead of landing.
 				if(p_coll2d.tag == "Platform")
@@ -143,7 +144,7 @@ public class MainCharacterBottomCollider : MonoBehaviour
 					}
 
 					MainCharacter.run(p_coll2d.gameObject.transform.position.y);
-					m_collider = p_coll2d as Collider2D;
+					m_collider = p_coll2d;
 				}
 			break;
 		}

@@ -1,6 +1,7 @@
 using UnityEngine;
 using Assets.Gameplay;
 using GameEnums = Assets.Gameplay.GameEnums;
+using Assets.Utils.Audio;
 
 /// <summary>
 /// Runs one timed effect at a time: rush, rush recovery, slow and revive. Seconds are counted in
@@ -59,7 +60,7 @@ public class MainCharacterEffect : MonoBehaviour
                 // real base speed and not an earlier effect's speed.
                 returnMainCharacterPreviousSpeed();
 				changeMainCharacterSpeed(s_instance.rushSpeed);
-				AudioManager.playSFX(3);
+				AudioManager.playSFX(AudioConstants.SFX_SWIPE_RIGHT);
 			break;
 
 			case GameEnums.EffectTypes.EFX_SLOW:
@@ -245,7 +246,7 @@ public class MainCharacterEffect : MonoBehaviour
 	// ---------------------------------------------
 	// slowing()
 	// 
-	// Can't be damaged while slowing.
+	// Ends the slow after slowDuration seconds.
 	// ---------------------------------------------
 	private void slowing()
 	{

@@ -109,8 +109,8 @@ public class MainCharacterPower : MonoBehaviour
 
 		MainCharacter.stopLoopingSfx();
 		// The multiplier icon is halved on every activation, even when no double score was active.
-		int l_coinValue = PowerUpBehavior.s_instance.getMultiplierIconValue() / 2;
-		PowerUpBehavior.s_instance.setMultiplierIconValue(l_coinValue);
+		int l_multiplierValue = PowerUpBehavior.s_instance.getMultiplierIconValue() / 2;
+		PowerUpBehavior.s_instance.setMultiplierIconValue(l_multiplierValue);
 		// The extra score multiplier is reset to 1 here; double score sets it back to 2 below.
 		GameManager.setAdditionalScoreMultiplier(1);
 
@@ -126,7 +126,7 @@ public class MainCharacterPower : MonoBehaviour
 				float l_newSpeed = MainCharacter.getCurrentSpeed() + (MainCharacter.getCurrentSpeed() * 0.1f);
 				MainCharacter.setSpeed(l_newSpeed);
 				MainCharacterAnimationController.playAnimation("Board_Run");
-				AudioManager.playSFX(24, false, true);
+				AudioManager.playSFX((int)SoundFX.BOARD_RUN, false, true);
 			break;
 
 			case PowerTypes.POW_DOUBLESCORE:
@@ -311,8 +311,8 @@ public class MainCharacterPower : MonoBehaviour
 			m_currSec++;
 			if(m_currSec >= m_duration)
 			{
-				int l_coinValue = PowerUpBehavior.s_instance.getMultiplierIconValue() / 2;
-				PowerUpBehavior.s_instance.setMultiplierIconValue(l_coinValue);
+				int l_multiplierValue = PowerUpBehavior.s_instance.getMultiplierIconValue() / 2;
+				PowerUpBehavior.s_instance.setMultiplierIconValue(l_multiplierValue);
 				GameManager.setAdditionalScoreMultiplier(1);
 				activatePower(PowerTypes.POW_NONE, 0);
 			}

@@ -93,12 +93,12 @@ public class PowerUpBehavior : MonoBehaviour
     #endregion
 
     #region public function
-    public void showPowerUp(PowerTypes p_powUpType, float p_fillRate)
+    public void showPowerUp(PowerTypes p_powUpType, float p_durationSeconds)
     {
-        // p_fillRate is a duration in seconds: over 10 s, each 0.1 s step adds 0.01, so about 100
+        // Over 10 s, each 0.1 s step adds 0.01, so about 100
         // steps fill the mask. POW_NONE passes 0, which makes this infinity; it is never used
         // because the timer is off.
-        m_fillRate = UPDATE_INTERVAL / p_fillRate;
+        m_fillRate = UPDATE_INTERVAL / p_durationSeconds;
         m_powerUpConsumedMask.fillAmount = 0;
 
         switch (p_powUpType)

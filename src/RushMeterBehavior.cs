@@ -72,8 +72,7 @@ public class RushMeterBehavior : MonoBehaviour {
 
     public float getRushValue()
     {
-        float val = rushMeterFill.fillAmount * 100;
-        return val;
+        return rushMeterFill.fillAmount * 100;
     }
 
     void headIcon()
