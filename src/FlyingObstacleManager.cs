@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using Assets.Gameplay;
 using GameEnums = Assets.Gameplay.GameEnums;
+using Assets.Utils.Audio;
 
 /// <summary>
 /// Drives one flying hazard at a time: after every distanceTierInterval meters it may show a
@@ -20,10 +21,10 @@ public class FlyingObstacleManager : MonoBehaviour {
   /// Animator speed gained over the warning, spread across warningTime seconds; with warningTime 4
   /// each second adds 0.5, ending at 1 + 4 * 0.5 = 3.
   /// </summary>
-  public const float ANIMATION_WARNING_FINAL_FPS = 2f; // 2 frames per second
+  public const float ANIMATION_WARNING_FINAL_FPS = 2f;
 
-  private const int SFX_WARNING = 19;
-  private const int SFX_FLYING_OBSTACLE = 20;
+  private const int SFX_WARNING = AudioConstants.SFX_WARNING;
+  private const int SFX_FLYING_OBSTACLE = AudioConstants.SFX_HAWK;
 
   /// <summary>
   /// Meters that must pass since the last check or spawn before another roll for a warning.
@@ -71,7 +72,7 @@ public class FlyingObstacleManager : MonoBehaviour {
 
   void Start() {
     // warningTime must be nonzero; 0 gives an infinite increment here.
-    m_warningTimeIncrementPerSec = ANIMATION_WARNING_FINAL_FPS / (float)(warningTime); // precalculate the final speed
+    m_warningTimeIncrementPerSec = ANIMATION_WARNING_FINAL_FPS / warningTime; // precalculate the final speed
 
     getGameObjectReferences();
     repositionWarningSign();
@@ -146,7 +147,7 @@ public class FlyingObstacleManager : MonoBehaviour {
       // Beeps speed up each second: in second n the gap is 1/n seconds, so second 3 beeps about
       // every 0.33 s.
       if (m_currSec > 0) {
-        float sfxValueToCompareTo = (1f / (float)(m_currSec));
+        float sfxValueToCompareTo = 1f / m_currSec;
         if (m_sfxWarningDT >= sfxValueToCompareTo) {
           m_sfxWarningDT = 0;
           AudioManager.playSFX(SFX_WARNING);
@@ -168,7 +169,7 @@ public class FlyingObstacleManager : MonoBehaviour {
 
         // switch to the final blink animation
         if (m_currSec >= (warningTime - 1)) {
-          m_sprWarning.GetComponentInChildren<Animator>().Play("warning_blink_stop");
+          m_sprWarning.GetComponentInChildren<Animator>().Play(ANIMATION_WARNING_BLINK_STOP_NAME);
         }
 
         // finalize the duration
@@ -207,8 +208,7 @@ public class FlyingObstacleManager : MonoBehaviour {
       // The baseline moves even when the roll fails, so a failed roll waits a full interval before
       // the next one.
       m_lastDistance = MainCharacter.getCurrentMeterRan();
-      bool randomValue = willBeShownByPercentage(m_currPercentage);
-      if (randomValue) {
+      if (willBeShownByPercentage(m_currPercentage)) {
         enableWarning();  
       }
     }
@@ -258,12 +258,12 @@ public class FlyingObstacleManager : MonoBehaviour {
 #region Helpers
 
   private void getGameObjectReferences() {
-    foreach (Transform transform in this.transform) {
-      if (transform.name == SPRITE_WARNING_NAME) {
-        m_sprWarning = transform.gameObject;
+    foreach (Transform child in this.transform) {
+      if (child.name == SPRITE_WARNING_NAME) {
+        m_sprWarning = child.gameObject;
       }
-      if (transform.name == SPRITE_OBSTACLE_FLY_NAME) {
-        m_sprFlyingObstacle = transform.gameObject;
+      if (child.name == SPRITE_OBSTACLE_FLY_NAME) {
+        m_sprFlyingObstacle = child.gameObject;
       }
     }
   }
@@ -315,7 +315,7 @@ public class FlyingObstacleManager : MonoBehaviour {
                                                       m_sprWarning.transform.position.y);
       m_sprWarning.GetComponentInChildren<Animator>().enabled = true;
       m_sprWarning.GetComponentInChildren<Animator>().speed = ANIMATION_WARNING_DEFAULT_SPEED;
-      m_sprWarning.GetComponentInChildren<Animator>().Play("warning_blink_play");
+      m_sprWarning.GetComponentInChildren<Animator>().Play(ANIMATION_WARNING_BLINK_PLAY_NAME);
     }
   }
 
@@ -332,9 +332,8 @@ public class FlyingObstacleManager : MonoBehaviour {
     if (p_percentageValue <= 0) return false;
     if (p_percentageValue >= 100) return true;
 
-    int randNum = 0;
-    randNum = UnityEngine.Random.Range(0, 100);
-    return (randNum < p_percentageValue) ? true : false;
+    int randNum = UnityEngine.Random.Range(0, 100);
+    return randNum < p_percentageValue;
   }
 
 #endregion

@@ -4,12 +4,13 @@ using MissionEnums = Assets.Utils.MissionEnums;
 using Assets.MainEnums;
 using Assets.Gameplay;
 using GameEnums = Assets.Gameplay.GameEnums;
+using Assets.Utils.Audio;
 
 /// <summary>
 /// Flying hazard moved by FlyingObstacleManager, not by its own update.
 /// </summary>
 public class ObstacleFly : Movable {
-  private const int SFX_DESTROY = 5;
+  private const int SFX_DESTROY = AudioConstants.SFX_OBS_DESTROY;
 
   public float moveSpeed;
   private float m_screenLeftLimitX;
@@ -21,8 +22,8 @@ public class ObstacleFly : Movable {
       Destroy(this.gameObject);
     }
     
-    float screenWidthHalf = (float)(Screen.currentResolution.width) * 0.5f;
-    float spriteWidth = (float)(this.GetComponentInChildren<SpriteRenderer>().bounds.size.x);
+    float screenWidthHalf = Screen.currentResolution.width * 0.5f;
+    float spriteWidth = this.GetComponentInChildren<SpriteRenderer>().bounds.size.x;
     // Off-screen bound: half the screen plus half the sprite, to the left of the origin.
     m_screenLeftLimitX = -(screenWidthHalf + (spriteWidth * 0.5f));
   }

@@ -29,7 +29,7 @@ public class ObstacleRoll : Movable {
     }
     
     // Stored as a positive value; the check compares against its negation.
-    m_leftLimitX = (float)(Screen.currentResolution.width/2) + (float)(this.GetComponentInChildren<SpriteRenderer>().bounds.size.x/2);
+    m_leftLimitX = Screen.currentResolution.width/2 + this.GetComponentInChildren<SpriteRenderer>().bounds.size.x/2;
     m_jumpThreshold = this.GetComponentInChildren<SpriteRenderer>().bounds.size.x; // width of this sprite type
   }
 
@@ -65,7 +65,7 @@ public class ObstacleRoll : Movable {
       // While jumping, the range becomes twice the runner's jumpHeight, replacing the sprite-width
       // start value for good.
       m_jumpThreshold = MainCharacter.getInstance().jumpHeight * 2;
-      if (Vector2.Distance(mainCharacterPos, (Vector2)sprPos) <= m_jumpThreshold) {
+      if (Vector2.Distance(mainCharacterPos, sprPos) <= m_jumpThreshold) {
         m_hasMainCharacterJumpedInRange = true;
       }
     }
@@ -91,9 +91,9 @@ public class ObstacleRoll : Movable {
   }
 
 	private void resetPosition () {
-    float cameraWidth = (float)(Screen.currentResolution.width);
-    float spriteWidth = (float)(this.GetComponentInChildren<SpriteRenderer>().bounds.size.x);
-    float newPosX = this.transform.position.x + cameraWidth + spriteWidth;
+    float screenWidth = Screen.currentResolution.width;
+    float spriteWidth = this.GetComponentInChildren<SpriteRenderer>().bounds.size.x;
+    float newPosX = this.transform.position.x + screenWidth + spriteWidth;
     this.transform.position = new Vector2(newPosX, this.transform.position.y);
 	}
 

@@ -4,13 +4,14 @@ using Assets.Utils;
 using MissionEnums = Assets.Utils.MissionEnums;
 using Assets.Gameplay;
 using GameEnums = Assets.Gameplay.GameEnums;
+using Assets.Utils.Audio;
 
 /// <summary>
 /// Child of an ObstacleRoll; handles hits and freezes physics and animation while the game is
 /// paused.
 /// </summary>
 public class ObstacleRollCollider : MonoBehaviour {
-  private const int SFX_DESTROY = 5;
+  private const int SFX_DESTROY = AudioConstants.SFX_OBS_DESTROY;
 
   private bool m_isPaused;
   private float m_gravityScale;

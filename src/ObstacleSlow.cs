@@ -4,13 +4,14 @@ using Assets.Utils;
 using MissionEnums = Assets.Utils.MissionEnums;
 using Assets.Gameplay;
 using GameEnums = Assets.Gameplay.GameEnums;
+using Assets.Utils.Audio;
 
 /// <summary>
 /// Slowing hazard that moves at the runner's speed; a hit slows the runner and readies the bull
 /// attack.
 /// </summary>
 public class ObstacleSlow : Movable {
-  private const int SFX_DESTROY = 5;
+  private const int SFX_DESTROY = AudioConstants.SFX_OBS_DESTROY;
 
   public GameEnums.SlowObstacleTypes slowObstacleType;
   private float m_leftLimitX;
@@ -30,7 +31,7 @@ public class ObstacleSlow : Movable {
   }
 
   void FixedUpdate() {
-    // No pause check here, so this keeps moving while paused.
+    // No pause check here; a pause sets the runner's speed to 0, which stops this too.
     moveAtSpeed(this.gameObject, MainCharacter.getCurrentSpeed() * Time.fixedDeltaTime);
 
     if (transform.position.x < m_leftLimitX) {
@@ -47,10 +48,10 @@ public class ObstacleSlow : Movable {
   }
 
   private void checkMainCharacterAction() {
-    Vector2 mainCharaterPos = new Vector2(MainCharacter.getCurrentX(), MainCharacter.getCurrentY());
+    Vector2 mainCharacterPos = new Vector2(MainCharacter.getCurrentX(), MainCharacter.getCurrentY());
     // Only near the obstacle, within one sprite width of its origin, can a jump be recorded or a
     // pass be counted.
-    if (Vector2.Distance(mainCharaterPos, this.transform.position) <= m_spriteWidth) {
+    if (Vector2.Distance(mainCharacterPos, this.transform.position) <= m_spriteWidth) {
       
       if (MainCharacter.getCurrentState() == MainCharacter.MainCharacterStates.MCS_JUMP) 
         m_hasMainCharacterJumpedInRange = true;
@@ -113,7 +114,7 @@ public class ObstacleSlow : Movable {
         else {
           // One hit only: the collider goes off and the flag blocks the jump-over mission.
           GetComponent<BoxCollider2D>().enabled = false;
-          RagingBull.setdAttackReady(true);
+          RagingBull.setAttackReady(true);
           MainCharacter.panicRun();
           MainCharacter.slow();
           m_hasCollidedWithMainCharacter = true;

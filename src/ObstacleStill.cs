@@ -1,6 +1,7 @@
 using Assets.Utils;
 using MissionEnums = Assets.Utils.MissionEnums;
 using UnityEngine;
+using Assets.Utils.Audio;
 /// <summary>
 /// Stationary obstacle that scrolls left with the runner's speed and reacts to the runner's bottom
 /// and front colliders.
@@ -104,8 +105,8 @@ public class ObstacleStill : Movable
 
     private void moveAtSpeed(GameObject p_gameObj, float p_speed)
     {
-        Vector2 vel = new Vector2(p_gameObj.transform.position.x - p_speed * Time.deltaTime, p_gameObj.transform.position.y);
-        p_gameObj.transform.position = vel;
+        Vector2 pos = new Vector2(p_gameObj.transform.position.x - p_speed * Time.deltaTime, p_gameObj.transform.position.y);
+        p_gameObj.transform.position = pos;
     }
 
     /// <summary>
@@ -130,7 +131,7 @@ public class ObstacleStill : Movable
         } 
 
 
-        AudioManager.playSFX(5, false, false);
+        AudioManager.playSFX(AudioConstants.SFX_OBS_DESTROY, false, false);
         GetComponentInChildren<Collider2D>().enabled = false;
         GetComponentInChildren<Animator>().Play("DESTROY");
     }

@@ -27,7 +27,7 @@ public class PlatformNormal : Movable
 
     private void moveAtSpeed(GameObject p_gameObj, float p_speed)
     {
-        Vector2 vel = new Vector2(p_gameObj.transform.position.x - p_speed * Time.deltaTime, p_gameObj.transform.position.y);
-        p_gameObj.transform.position = vel;
+        Vector2 pos = new Vector2(p_gameObj.transform.position.x - p_speed * Time.deltaTime, p_gameObj.transform.position.y);
+        p_gameObj.transform.position = pos;
     }
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Assets.Utils.Audio;
 
 /// <summary>
 /// Platform that bounces the runner up by jumpHeight when landed on.
@@ -26,7 +27,7 @@ public class PlatformSpecial : Movable
                 || MainCharacter.getCurrentState() == MainCharacter.MainCharacterStates.MCS_DROP)
             {
                 gameObject.GetComponentInChildren<Animator>().Play(ANIMATION_BOUNCE);
-                AudioManager.playSFX(11, false, false);
+                AudioManager.playSFX(AudioConstants.SFX_TRAMPOLINE_LAND, false, false);
                     MainCharacter.bounceUp(jumpHeight);
             }
             else if (MainCharacter.getCurrentState() == MainCharacter.MainCharacterStates.MCS_RUN)
@@ -34,7 +35,7 @@ public class PlatformSpecial : Movable
                 if (MainCharacter.getCurrentY() >= transform.position.y)
                 {             
                     gameObject.GetComponentInChildren<Animator>().Play(ANIMATION_BOUNCE);
-                    AudioManager.playSFX(11, false, false);
+                    AudioManager.playSFX(AudioConstants.SFX_TRAMPOLINE_LAND, false, false);
                     MainCharacter.bounceUp(jumpHeight);
                 }
             }
@@ -58,7 +59,7 @@ public class PlatformSpecial : Movable
 
     private void moveAtSpeed(GameObject p_gameObj, float p_speed)
     {
-        Vector2 vel = new Vector2(p_gameObj.transform.position.x - p_speed * Time.deltaTime, p_gameObj.transform.position.y);
-        p_gameObj.transform.position = vel;
+        Vector2 pos = new Vector2(p_gameObj.transform.position.x - p_speed * Time.deltaTime, p_gameObj.transform.position.y);
+        p_gameObj.transform.position = pos;
     }
 }

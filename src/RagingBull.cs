@@ -4,6 +4,7 @@ using GameEnums = Assets.Gameplay.GameEnums;
 using Assets.MainEnums;
 using Assets.Utils;
 using MissionEnums = Assets.Utils.MissionEnums;
+using Assets.Utils.Audio;
 
 /// <summary>
 /// Single bull that, after a countdown, charges from behind the runner and can be outrun with rush
@@ -90,7 +91,7 @@ public class RagingBull : MonoBehaviour
         }
     }
 
-    public static void setdAttackReady(bool p_value)
+    public static void setAttackReady(bool p_value)
     {
         s_instance.m_isAttackReady = p_value;
     }
@@ -233,7 +234,7 @@ public class RagingBull : MonoBehaviour
     }
 
     /// <summary>
-    /// If the distanceTier is a multiple of the distance ran by the main character (running starts a attackWaitTime seconds countdown then charges)
+    /// If the distance ran by the main character is a multiple of the distanceTier (running starts a attackWaitTime seconds countdown then charges)
     /// </summary>
     void checkDistanceTracker()
     {
@@ -332,8 +333,8 @@ public class RagingBull : MonoBehaviour
     /// </summary>
     void moveAtSpeed(GameObject p_gameObj, float p_speed)
     {
-        Vector2 vel = new Vector2(p_gameObj.transform.position.x + p_speed * Time.deltaTime, p_gameObj.transform.position.y);
-        p_gameObj.transform.position = vel;
+        Vector2 pos = new Vector2(p_gameObj.transform.position.x + p_speed * Time.deltaTime, p_gameObj.transform.position.y);
+        p_gameObj.transform.position = pos;
     }
 
     void reposition()
@@ -354,11 +355,11 @@ public class RagingBull : MonoBehaviour
         {
             m_isSfxPlaying = true;
 
-            AudioManager.playSFX(16, false, true);
-            AudioManager.playSFX(14, false, true);
-            AudioManager.playSFX(15, false, true);
-            AudioManager.playSFX(27, false, true);
-            AudioManager.playSFX(28, false, true);
+            AudioManager.playSFX(AudioConstants.SFX_BULL_STAMPEDE, false, true);
+            AudioManager.playSFX(AudioConstants.SFX_BULL_1, false, true);
+            AudioManager.playSFX(AudioConstants.SFX_BULL_2, false, true);
+            AudioManager.playSFX(AudioConstants.SFX_STAMPEDE_ADD_2, false, true);
+            AudioManager.playSFX(AudioConstants.SFX_STAMPEDE_ADD_3, false, true);
         }
     }
 
@@ -368,11 +369,11 @@ public class RagingBull : MonoBehaviour
         {
             m_isSfxPlaying = false;
 
-            AudioManager.stopSfx(14);
-            AudioManager.stopSfx(15);
-            AudioManager.stopSfx(16);
-            AudioManager.stopSfx(27);
-            AudioManager.stopSfx(28);
+            AudioManager.stopSfx(AudioConstants.SFX_BULL_1);
+            AudioManager.stopSfx(AudioConstants.SFX_BULL_2);
+            AudioManager.stopSfx(AudioConstants.SFX_BULL_STAMPEDE);
+            AudioManager.stopSfx(AudioConstants.SFX_STAMPEDE_ADD_2);
+            AudioManager.stopSfx(AudioConstants.SFX_STAMPEDE_ADD_3);
         }
     }
 }

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using Assets.Gameplay;
+using Assets.Utils.Audio;
 
 /// <summary>
 /// Spawns copies of its first child obstacle, once when the distance tier is reached and then on a
@@ -72,7 +73,7 @@ public class RollingObstaclesSpawner : MonoBehaviour {
 
     bool willBeShown()
     {
-	    int randomwillBeShown;
+	    int randomNumber;
 	 	 
 	    //Will always be false
 	    if (spawnPerMinutePercentage <= 0)
@@ -87,11 +88,10 @@ public class RollingObstaclesSpawner : MonoBehaviour {
 	    }
 	 
 	    //Will spawn randomly based on the spawnPerMinutePercentage value
-	    randomwillBeShown = 0;	 	 
 	    // Range(0, 100) yields 0..99, so a chance of 30 passes for 30 of the 100 values.
-	    randomwillBeShown = UnityEngine.Random.Range (0, 100);
+	    randomNumber = UnityEngine.Random.Range (0, 100);
 	 
-	    return randomwillBeShown < spawnPerMinutePercentage;
+	    return randomNumber < spawnPerMinutePercentage;
     }
 
     void spawn()
@@ -99,9 +99,9 @@ public class RollingObstaclesSpawner : MonoBehaviour {
          if (willBeShown())
 	    {
 		    // Spawns 1 to count copies; Range's upper bound is exclusive, hence the + 1.
-		    int num = UnityEngine.Random.Range(0,count) + 1;
+		    int spawnCount = UnityEngine.Random.Range(0,count) + 1;
             
-		    for (int i=0; i < num; i++) {
+		    for (int i=0; i < spawnCount; i++) {
 
                 // Copies are placed past the right screen edge, each one 32 * distanceGap further
                 // right, e.g. gap 5 spaces them 160 apart.
@@ -113,7 +113,7 @@ public class RollingObstaclesSpawner : MonoBehaviour {
                 clone.GetComponentInChildren<Rigidbody2D>().isKinematic = false;
                 clone.GetComponentInChildren<ObstacleRoll>().enabled = true;
 
-                AudioManager.playSFX(21, false, false);
+                AudioManager.playSFX(AudioConstants.SFX_TUMBLEWEED, false, false);
 		    }
 	    }      
     }
