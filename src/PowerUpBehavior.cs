@@ -176,7 +176,7 @@ public class PowerUpBehavior : MonoBehaviour
         m_timerActive = true;
     }
 
-    public modifierType p_modifierActive
+    public modifierType modifierActive
     {
         get { return m_modifierActive; }
         set { m_modifierActive = value; }
