@@ -53,7 +53,7 @@ public class ActionPhaseUI : MonoBehaviour
 
 	private float m_time;
 
-	private float m_duration = 0.5f;
+	private float m_plusFiveDelay = 0.5f;
 
 	private float m_amountToMove;
 
@@ -77,7 +77,7 @@ public class ActionPhaseUI : MonoBehaviour
 		// the entire action in-game ui phase object will be disabled at the start
 		this.gameObject.SetActive (false);
 
-		// resetting the values of the counter and the corresponding fields in player save data every start of session
+		// resetting the counter texts every start of session
 		m_tacoCounter.text = "0";
 		m_playerScore.text = "" + 0;
 
@@ -100,7 +100,7 @@ public class ActionPhaseUI : MonoBehaviour
 	/// Each enable allows the plus-five icon to animate once more, from its delay and start position.
 	/// </summary>
 	void OnEnable(){
-		m_plusFiveIcon.gameObject.SetActive(false);
+		m_plusFiveIcon.SetActive(false);
 		m_plusFiveHasAnimated = false;
 		m_time = 0;
 		m_plusFiveIcon.transform.position = (Vector2)m_multiplierIcon.transform.position;
@@ -114,7 +114,7 @@ public class ActionPhaseUI : MonoBehaviour
 		if(SessionDataManager.getInstance().getIsPlusFivePowerActive() && !m_plusFiveHasAnimated)
 		{
 			m_time += Time.deltaTime;
-			if(m_time > m_duration){
+			if(m_time > m_plusFiveDelay){
 				showPlusFiveActivation();
 			}
 		}
@@ -159,7 +159,7 @@ public class ActionPhaseUI : MonoBehaviour
 
 	public void showPlusFiveActivation()
 	{
-		m_plusFiveIcon.gameObject.SetActive(true);
+		m_plusFiveIcon.SetActive(true);
 		m_amountToMove = m_plusFiveSpeed * Time.deltaTime;
 		m_plusFiveIcon.transform.Translate(Vector3.up * m_amountToMove);
 
@@ -172,7 +172,7 @@ public class ActionPhaseUI : MonoBehaviour
 			m_time = 0;
 			Vector2 resetPos = m_multiplierIcon.transform.position;
 			m_plusFiveIcon.transform.position = resetPos;
-			m_plusFiveIcon.gameObject.SetActive(false);
+			m_plusFiveIcon.SetActive(false);
 		}
 	}
 }

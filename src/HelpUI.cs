@@ -18,7 +18,7 @@ public class HelpUI : MonoBehaviour
 	
 	private const int FIRST_PAGE = 0;
 	private int m_page;
-	private int LAST_PAGE;
+	private int m_lastPage;
 	
 	private bool m_isFirstRunTutorial;
 	private bool m_hasReachedLastPage;
@@ -29,7 +29,7 @@ public class HelpUI : MonoBehaviour
 		m_page = FIRST_PAGE;
 		// The page count comes from the strings, so m_tutorialImages needs at least as many
 		// sprites.
-		LAST_PAGE = (m_tutorialString.Length-1);
+		m_lastPage = (m_tutorialString.Length-1);
 	}
 	
 	private void OnEnable()
@@ -40,18 +40,18 @@ public class HelpUI : MonoBehaviour
 	private void hideButtons()
 	{
 		m_prevButton.gameObject.SetActive(m_page!=0);
-		m_nextButton.gameObject.SetActive(m_page!=LAST_PAGE);
-		// The close button is only ever shown here, never hidden, so once visible it stays
-		// visible.
+		m_nextButton.gameObject.SetActive(m_page!=m_lastPage);
+		// The close button is only ever shown here, never hidden; only closeButtonVisibility
+		// hides it.
 		if(!m_closeButton.gameObject.activeSelf)
 		{
-			m_closeButton.gameObject.SetActive(m_page==LAST_PAGE);
+			m_closeButton.gameObject.SetActive(m_page==m_lastPage);
 		}
 	}
 	
-	private string setTutorialText(int p_text){
-		m_tutorialText.text = m_tutorialString[p_text];
-        m_tutorialIllustration.GetComponent<Image>().sprite = m_tutorialImages[p_text];
+	private string setTutorialText(int p_page){
+		m_tutorialText.text = m_tutorialString[p_page];
+        m_tutorialIllustration.sprite = m_tutorialImages[p_page];
         return m_tutorialText.text;
 	}
 	
@@ -85,9 +85,9 @@ public class HelpUI : MonoBehaviour
 	public void closeButtonVisibility(bool p_isFirstRun){
 		// After the last page has been reached once, the close button setting is locked.
 		if(m_hasReachedLastPage) return;
-		bool isLastPage = getPage() == LAST_PAGE;
+		bool isLastPage = getPage() == m_lastPage;
 		m_closeButton.gameObject.SetActive(!p_isFirstRun || isLastPage);
 		
-		if(getPage() == LAST_PAGE) m_hasReachedLastPage = true;
+		if(getPage() == m_lastPage) m_hasReachedLastPage = true;
 	}
 }

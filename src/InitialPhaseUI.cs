@@ -7,13 +7,13 @@ using GameEnums = Assets.Gameplay.GameEnums;
 
 
 /// <summary>
-/// Main Phase's User Interface.
+/// Initial Phase's User Interface.
 /// </summary>
 public class InitialPhaseUI : MonoBehaviour 
 {
 	public static InitialPhaseUI s_instance;
 	
-	private EventSystem m_initPhaseUi;
+	private EventSystem m_eventSystem;
 	[SerializeField] private float m_secondsTilInitPhaseHide;
 	[SerializeField] private float m_time = 0;
 	private const float m_initialPhaseDip = 0;
@@ -54,7 +54,7 @@ public class InitialPhaseUI : MonoBehaviour
 		}
 
 		s_instance = this;
-		m_initPhaseUi = EventSystem.current;
+		m_eventSystem = EventSystem.current;
 		m_time = 0;
 		if(SaveManager.getSaveDataManager().getSaveData().isGameRetry)
 		{
@@ -78,13 +78,13 @@ public class InitialPhaseUI : MonoBehaviour
 			// The taco label is found by child names "GameObject" and "text_tacos".
 			if(child.name == "GameObject")
 			{
-				foreach (Transform tacoscoreChild in child.transform) 
+				foreach (Transform tacosChild in child.transform) 
 				{
-					if(tacoscoreChild.name == "text_tacos")
+					if(tacosChild.name == "text_tacos")
 					{
-						Text tacosCoreLabel = tacoscoreChild.gameObject.GetComponent<Text>();
+						Text tacosLabel = tacosChild.gameObject.GetComponent<Text>();
 						int savedTacosCount = SaveManager.getSaveDataManager().getTacosTotalCount();
-						tacosCoreLabel.text = savedTacosCount.ToString();
+						tacosLabel.text = savedTacosCount.ToString();
 					}
 				}
 			}
@@ -223,7 +223,7 @@ public class InitialPhaseUI : MonoBehaviour
 
 
 	/// <summary>
-	/// Initials the phase timer.
+	/// Advances the phase timer.
 	/// </summary>
 	private void initialPhaseTimer()
 	{

@@ -48,9 +48,8 @@ public class MissionsManager : MonoBehaviour {
 		}
 	}
 	public int getMissionProgress(int p_index){
-		int retVal = 0;
 		int objectiveNo = SaveManager.getSaveDataManager().getObjectiveNumberByMissionIndex(p_index);
-		if(objectiveNo < 0) return retVal;
+		if(objectiveNo < 0) return 0;
 		ObjectiveActions objAct = objectiveActions[objectiveNo];
 		ObjectiveTargets objTgt = objectiveTargets[objectiveNo];
 		//Exception for level up powerups
@@ -91,8 +90,6 @@ public class MissionsManager : MonoBehaviour {
 	}
 
 	private void updateObjectiveAtMissionIndex(int p_missionIndex){
-		//Get the objective number first
-		int objectiveNo = SaveManager.getSaveDataManager().getObjectiveNumberByMissionIndex(p_missionIndex);
 		//update the mission as completed
 		SaveManager.getSaveDataManager().setMissionComplete(p_missionIndex);
 		//show the complete popup..

@@ -32,10 +32,10 @@ public class PauseUI : MonoBehaviour
         for (int i = 0; i < SaveManager.getSaveDataManager().getMissions().Length; i++)
         {
             int objNum = SaveManager.getSaveDataManager().getObjectiveNumberByMissionIndex(i);
-            int objCount = objNum < 0 ? 0 : MissionsManager.getInstance().objectiveTargetValues[objNum];
+            int targetAmount = objNum < 0 ? 0 : MissionsManager.getInstance().objectiveTargetValues[objNum];
             int progress = MissionsManager.getInstance().getMissionProgress(i);
             // Shows the description with progress, for example "Collect tacos (3/10)".
-            m_missions[i].text = objNum < 0 ? string.Empty : MissionsManager.getInstance().objectiveDescriptions[objNum].ToString() + " (" + progress + "/" + objCount + ")";
+            m_missions[i].text = objNum < 0 ? string.Empty : MissionsManager.getInstance().objectiveDescriptions[objNum].ToString() + " (" + progress + "/" + targetAmount + ")";
 
             bool isComplete = SaveManager.getSaveDataManager().getMissionComplete(i);
             m_missionCheck[i].gameObject.SetActive(isComplete);

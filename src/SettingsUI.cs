@@ -11,8 +11,8 @@ public class SettingsUI : MonoBehaviour
     #region Field
     public static SettingsUI s_instance = null;
 
-    Image   m_uiImgBgmOn        = null;
-    Image   m_uiImgSfxOn        = null;
+    Image   m_uiImgBgmOff        = null;
+    Image   m_uiImgSfxOff        = null;
     #endregion  // Field
 
     #region Private Function
@@ -33,21 +33,21 @@ public class SettingsUI : MonoBehaviour
                 foreach (Transform grandChild in child.transform)
                 {
                     if (grandChild.name == "off_bgm")
-                        m_uiImgBgmOn = grandChild.gameObject.GetComponent<Image>();
+                        m_uiImgBgmOff = grandChild.gameObject.GetComponent<Image>();
                     if (grandChild.name == "off_sfx")
-                        m_uiImgSfxOn = grandChild.gameObject.GetComponent<Image>();
+                        m_uiImgSfxOff = grandChild.gameObject.GetComponent<Image>();
                 }
             }
         }
     }
     void OnEnable()
     {
-        if (m_uiImgBgmOn != null)
+        if (m_uiImgBgmOff != null)
         {
             enableBgmOffImage(SaveManager.getSaveDataManager().getIsBgmEnabled());
         }
 
-        if (m_uiImgSfxOn != null)
+        if (m_uiImgSfxOff != null)
         {
             enableSfxOffImage(SaveManager.getSaveDataManager().getIsSfxEnabled());
         }
@@ -61,27 +61,27 @@ public class SettingsUI : MonoBehaviour
     /// </summary>
     public void enableBgmOffImage(bool p_value)
     {
-        if (m_uiImgBgmOn != null)
+        if (m_uiImgBgmOff != null)
         {
             if (p_value)
             {
-                m_uiImgBgmOn.gameObject.SetActive(false);
+                m_uiImgBgmOff.gameObject.SetActive(false);
             }
             else
-                m_uiImgBgmOn.gameObject.SetActive(true);
+                m_uiImgBgmOff.gameObject.SetActive(true);
         }
     }    
 
     public void enableSfxOffImage(bool p_value)
     {
-        if (m_uiImgSfxOn != null)
+        if (m_uiImgSfxOff != null)
         {
             if (p_value)
             {
-                m_uiImgSfxOn.gameObject.SetActive(false);
+                m_uiImgSfxOff.gameObject.SetActive(false);
             }
             else
-                m_uiImgSfxOn.gameObject.SetActive(true);
+                m_uiImgSfxOff.gameObject.SetActive(true);
         }
     }
 

@@ -307,11 +307,11 @@ public class UIManager : MonoBehaviour {
 				string upgrade = "Burrito"+(burritoLevel+1);
                 TrackingUtil.sendPurchaseEvent(TrackingUtil.TrackingPurchaseType.PURCH_INGAME, upgrade);
 
-                int drinksCurrr = SaveManager.getSaveDataManager().getEnergyDrinkStockCount();
+                int drinksCurr = SaveManager.getSaveDataManager().getEnergyDrinkStockCount();
                 // Balance after the purchase, derived from the pre-purchase value read above
                 // rather than re-read from the save.
                 int tacosCurr = tacosCurrencyBurr - burritoCost;
-                TrackingUtil.sendTransactionEvent(TrackingUtil.TrackingCurrencyType.CURR_INGAME, tacosCurrencyBurr, tacosCurr, drinksCurrr, drinksCurrr, "Bought Upgrade "+upgrade);
+                TrackingUtil.sendTransactionEvent(TrackingUtil.TrackingCurrencyType.CURR_INGAME, tacosCurrencyBurr, tacosCurr, drinksCurr, drinksCurr, "Bought Upgrade "+upgrade);
 				ShopScreenUI.s_instance.updateAll ();
 			} else {
 				OkPopUpUI.s_instance.show(OkTextType.OK_POPUP_TACOS_ERROR);
