@@ -1,6 +1,7 @@
 using UnityEngine;
 using Tools.Advertisement;
 using UnityEngine.UI;
+using Assets.Utils.Audio;
 
 /// <summary>
 /// Continue panel shown after a run ends; counts down and then falls through to the results screen
@@ -74,7 +75,7 @@ public class ContinueUI : MonoBehaviour
 				if(m_countDownTime <= 0)
 				{
 					
-					AudioManager.playSFX(13, false, false);
+					AudioManager.playSFX(AudioConstants.SFX_LOSE, false, false);
 
 					AdsDemo.getInstance().initializeAdMobAds();
 					ActionPhaseUI.s_instance.gameObject.SetActive(false);
@@ -86,7 +87,7 @@ public class ContinueUI : MonoBehaviour
 				else
 				{
 					m_countdownText.text = (m_countDownTime-1).ToString();
-					AudioManager.playSFX(12, false, false);
+					AudioManager.playSFX(AudioConstants.SFX_TIMER_TICK, false, false);
 				}
 
 			}

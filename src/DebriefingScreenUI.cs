@@ -2,6 +2,7 @@ using UnityEngine;
 using Assets.Gameplay;
 using GameEnums = Assets.Gameplay.GameEnums;
 using UnityEngine.UI;
+using Assets.Utils.Audio;
 
 /// <summary>
 /// Results screen; after showing score it animates each completed mission in turn: checkbox fill,
@@ -32,7 +33,7 @@ public class DebriefingScreenUI : MonoBehaviour
 	public void showDebriefingScreen()
 	{
 		AudioManager.stopCurrentBGM();
-		AudioManager.playBGM(3);
+		AudioManager.playBGM(AudioConstants.BGM_RESULTS);
 		
 		this.gameObject.SetActive(true);
 		TrackingUtil.sendScreenExit(GameEnums.GameScreens.GS_ACTION);

@@ -4,6 +4,8 @@ using Tools.Advertisement;
 using Assets.MainEnums;
 using Assets.Gameplay.GameEnums;
 using Assets.Utils.MissionEnums;
+using Assets.Utils.Audio;
+using Assets.MainConstants;
 
 public class GameManager : MonoBehaviour 
 {
@@ -84,31 +86,31 @@ public class GameManager : MonoBehaviour
 	//-- level control
 	public static void loadNextRandomizedSegment()
 	{
-		int random = 0;
+		int segmentIndex = 0;
 		
 		// Unity's int overload of Random.Range excludes the max, so with Count-1 as the bound the
 		// last entry is never drawn directly; it is reached only through the repeat-avoidance step
 		// below. An empty or one-entry list makes Range(0, -1) or Range(0, 0), which returns 0, so
 		// an empty list then fails on the index.
-		random = Random.Range(0, s_instance.segments.Count-1);
+		segmentIndex = Random.Range(0, s_instance.segments.Count-1);
 		
 		s_instance.m_currPatternCtr++;
 		
 		s_instance.m_prevSegmentName = s_instance.m_currSegmentName;
-		s_instance.m_currSegmentName = s_instance.segments[random];
+		s_instance.m_currSegmentName = s_instance.segments[segmentIndex];
 		
 		// Stops the same segment loading twice in a row by taking the next entry, wrapping to the
 		// first. With a single entry the wrap lands on the same name again, so a repeat still
 		// happens.
 		if(s_instance.m_prevSegmentName == s_instance.m_currSegmentName)
 		{
-			if(random+1 == s_instance.segments.Count)
+			if(segmentIndex+1 == s_instance.segments.Count)
 			{
 				s_instance.m_currSegmentName = s_instance.segments[0];
 			}
 			else
 			{
-				s_instance.m_currSegmentName = s_instance.segments[random+1];
+				s_instance.m_currSegmentName = s_instance.segments[segmentIndex+1];
 			}
 		}
 		
@@ -144,7 +146,7 @@ public class GameManager : MonoBehaviour
 		case MainScreenPhases.MSP_MAIN: 
 			{
 				Screen.sleepTimeout = SleepTimeout.SystemSetting;
-				AudioManager.playBGM(0);
+				AudioManager.playBGM(AudioConstants.BGM_MP);
 
 				int r = Random.Range(1, 4);
 				MainCharacterAnimationController.playAnimation("Idle_" + r.ToString());
@@ -167,7 +169,7 @@ public class GameManager : MonoBehaviour
 				Screen.sleepTimeout = SleepTimeout.NeverSleep;
 				SessionDataManager.getInstance().reset();
 				
-				AudioManager.playBGM(1);
+				AudioManager.playBGM(AudioConstants.BGM_IP);
 				
 				break;
 			}
@@ -176,7 +178,7 @@ public class GameManager : MonoBehaviour
 				MainCharacter.run(0f);
 				RagingBull.setIsLeftBehind(true);
 
-				AudioManager.playBGM(2);
+				AudioManager.playBGM(AudioConstants.BGM_AP);
 
 				Screen.sleepTimeout = SleepTimeout.NeverSleep;
 				
@@ -622,20 +624,20 @@ public class GameManager : MonoBehaviour
 	{
 		// Shared scenes load additively; HUD mode removes this scene's camera before the HUD scene
 		// is loaded.
-		Application.LoadLevelAdditive("Save");
+		Application.LoadLevelAdditive(MainConstants.SCENE_SAVE);
 
 		if(hudOption == HudOptions.HUD_USE)
 		{
 			Destroy(GameObject.Find("MainCamera"));
-			Application.LoadLevelAdditive("HUD");
+			Application.LoadLevelAdditive(MainConstants.SCENE_HUD);
 		}
 		else
 		{
-			Application.LoadLevelAdditive("TestGameUI");
+			Application.LoadLevelAdditive(MainConstants.SCENE_TEST_UI);
 		}
 
-		Application.LoadLevelAdditive("Audio");
-		Application.LoadLevelAdditive("Mission");
+		Application.LoadLevelAdditive(MainConstants.SCENE_AUDIO);
+		Application.LoadLevelAdditive(MainConstants.SCENE_MISSION);
 		
 		// The first instance is kept as the singleton; later ones still load their scenes but are
 		// never reachable through getInstance.
@@ -768,11 +770,11 @@ public class GameManager : MonoBehaviour
 		// Score ticks once per meter: at 5 meters per second the interval is 0.2s. A current speed
 		// of zero would make this infinite, which is why Update only calls this while speed is
 		// above zero.
-		float m_scoreInterval = 1f/MainCharacter.getCurrentMeterPerSecond();
+		float scoreInterval = 1f/MainCharacter.getCurrentMeterPerSecond();
 
 		m_scoreDT += Time.deltaTime;
 
-		if(m_scoreDT > m_scoreInterval)
+		if(m_scoreDT > scoreInterval)
 		{
 			// Resetting to zero instead of subtracting the interval drops the overshoot, so on
 			// slow frames fewer ticks are counted than meters run.

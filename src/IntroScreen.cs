@@ -1,4 +1,5 @@
 using UnityEngine;
+using Assets.MainConstants;
 
 /// <summary>
 /// Intro screen.
@@ -22,7 +23,7 @@ public class IntroScreen : MonoBehaviour
 		trackingParams.set(Tools.Tracking.FlurryConstants.API_KEY, m_flurryApiKey);
 		Tools.Tracking.TrackingManager.initialize(Tools.Tracking.TrackerId.TRACKER_FLURRY, trackingParams);
 		// The "Ads" scene loads additively so ad state exists before the main scene loads.
-		Application.LoadLevelAdditiveAsync("Ads");
+		Application.LoadLevelAdditiveAsync(MainConstants.SCENE_ADS);
 	}
 	
 	private void Start()
@@ -55,7 +56,7 @@ public class IntroScreen : MonoBehaviour
 			else
 			{
 				introTimer();
-				if(m_time > 15)
+				if(m_time > MainConstants.ADS_TIMEOUT)
 				{
 					hideIntroScreen();
 				}
@@ -72,7 +73,7 @@ public class IntroScreen : MonoBehaviour
 
 	private void hideIntroScreen()
 	{
-		Application.LoadLevel("Main");
+		Application.LoadLevel(MainConstants.SCENE_MAIN);
 	}
 
 

@@ -1,6 +1,7 @@
 using UnityEngine;
 using Assets.Gameplay;
 using UnityEngine.UI;
+using Assets.Utils.Audio;
 
 /// <summary>
 /// Mission pop-up that drops to m_maxDip, waits m_stallTime seconds, then rises to m_maxRise and
@@ -54,7 +55,7 @@ public class MissionPopUpBehavior : MonoBehaviour
 	
 	public void showMissionPopUp()
 	{
-		AudioManager.playSFX(17, false, false);
+		AudioManager.playSFX(AudioConstants.SFX_MISSION_COMPLETE, false, false);
 		// Calling this again mid-animation restarts the drop from the current position.
 		m_missionPopUpState = popUpState.POPUP_STATE_MOVE_DOWN;
 	}

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Assets.MainConstants;
+using Assets.Utils.Audio;
 
 /// <summary>
 /// Per-run data: snacks collected, score and the rush meter count.
@@ -60,7 +61,7 @@ public class SessionDataManager : SaveDataManager
             // The full-meter sound plays once, on the snack that reaches the tier.
             if (tacoRushCtr == GameManager.getTacoRushTier())
             {
-                AudioManager.playSFX(4, false, false);
+                AudioManager.playSFX(AudioConstants.SFX_POW_METER_MAX, false, false);
             }
         }
 
