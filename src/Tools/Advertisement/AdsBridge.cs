@@ -18,7 +18,7 @@ namespace Tools.Advertisement
 		{
 			get
 			{
-				// if delta instance is not found yet
+				// if the instance is not found yet
 				if(null == s_instance)
 				{
 					// An instance already placed in the scene is reused before a new object is
@@ -29,12 +29,12 @@ namespace Tools.Advertisement
 				// instance is still null; create
 				if(null == s_instance)
 				{
-					GameObject _instance = new GameObject("AdsBridgeObject");
+					GameObject bridgeObject = new GameObject("AdsBridgeObject");
 					// Hidden from the hierarchy and inspector, and kept across scene loads.
-					_instance.hideFlags = HideFlags.HideInHierarchy | HideFlags.HideInInspector;
+					bridgeObject.hideFlags = HideFlags.HideInHierarchy | HideFlags.HideInInspector;
 
-					s_instance = _instance.AddComponent<AdsBridge>();
-					Object.DontDestroyOnLoad(_instance);
+					s_instance = bridgeObject.AddComponent<AdsBridge>();
+					Object.DontDestroyOnLoad(bridgeObject);
 				}
 				
 				return s_instance;
@@ -380,14 +380,14 @@ namespace Tools.Advertisement
 		/// register callback for Ad event
 		/// </summary>
 		/// <param name="p_eventId">the id of the event callback.</param>
-		/// <param name="p_functionName">the callback action to invoke.</param>
-		public void registerCallback(AdsEventIds p_eventId, System.Action p_functionName)
+		/// <param name="p_callback">the callback action to invoke.</param>
+		public void registerCallback(AdsEventIds p_eventId, System.Action p_callback)
 		{
 			if(m_adProvider == null)
 				return;
 			// Forwarded only when a provider exists. Callbacks registered before initialize are
 			// lost, and a new provider starts with empty slots.
-			m_adProvider.registerCallback(p_eventId, p_functionName);
+			m_adProvider.registerCallback(p_eventId, p_callback);
 		}
 	}
 }

@@ -177,9 +177,9 @@ namespace Tools.Advertisement
     /// Registers a one-shot handler. The back ends clear each handler after invoking it, so it must
     /// be registered again before each show.
     /// </summary>
-    public static void registerCallback(AdsEventIds p_eventId, Action p_functionName)
+    public static void registerCallback(AdsEventIds p_eventId, Action p_callback)
     {
-      m_adsBridge.registerCallback(p_eventId, p_functionName);
+      m_adsBridge.registerCallback(p_eventId, p_callback);
     }
     #endregion
   }
