@@ -94,19 +94,19 @@ namespace Tools.Advertisement.Admob
 			AdMobLocation _bannerPos= AdMobLocation.BottomCenter;
 
 			// Read the initialization parameters
-			testDevices = p_args.getArrayList("TEST_DEVICES", null) != null ? p_args.getArrayList("TEST_DEVICES", null).ToArray(typeof(string)) as string[] : null;
-			_androidAdUnitId	= p_args.getString("ANDROID_AD_UNIT_ID", null);
-			_androidInterId		= p_args.getString("ANDROID_INTERSTITIAL_UNIT_ID", null);
-			_iosAdUnitId		= p_args.getString("IOS_AD_UNIT_ID", null);
-			_iosInterId			= p_args.getString("IOS_INTERSTITIAL_UNIT_ID", null);
+			testDevices = p_args.getArrayList(AdAdmobConstants.TEST_DEVICES, null) != null ? p_args.getArrayList(AdAdmobConstants.TEST_DEVICES, null).ToArray(typeof(string)) as string[] : null;
+			_androidAdUnitId	= p_args.getString(AdAdmobConstants.ANDROID_AD_UNIT_ID, null);
+			_androidInterId		= p_args.getString(AdAdmobConstants.ANDROID_INTERSTITIAL_UNIT_ID, null);
+			_iosAdUnitId		= p_args.getString(AdAdmobConstants.IOS_AD_UNIT_ID, null);
+			_iosInterId			= p_args.getString(AdAdmobConstants.IOS_INTERSTITIAL_UNIT_ID, null);
 			// The stored int is cast straight to the plugin enum. If the key is absent, the value
 			// falls back to SmartBanner and BottomCenter.
-			_bannerType			= (AdMobBanner) p_args.getInt("BANNER_TYPE", 
+			_bannerType			= (AdMobBanner) p_args.getInt(AdAdmobConstants.BANNER_TYPE, 
 			                                                  (int)AdMobBanner.SmartBanner);
-			_bannerPos			= (AdMobLocation) p_args.getInt("BANNER_LOCATION", 
+			_bannerPos			= (AdMobLocation) p_args.getInt(AdAdmobConstants.BANNER_LOCATION, 
 			                                                    (int)AdMobLocation.BottomCenter);
 			// The default is true, so test mode stays on unless DEBUG_MODE is supplied as false.
-			m_isDebugMode		= p_args.getBool("DEBUG_MODE", true);
+			m_isDebugMode		= p_args.getBool(AdAdmobConstants.DEBUG_MODE, true);
 
 			// save the Ad Unit IDs
 			m_androidAdUnitId 			= _androidAdUnitId;
@@ -164,8 +164,8 @@ namespace Tools.Advertisement.Admob
 			AdMobBanner _bannerType		= AdMobBanner.SmartBanner;
 			AdMobLocation _bannerLocation	= AdMobLocation.BottomCenter;
 			
-			_bannerType		= (AdMobBanner) p_args.getInt("BANNER_TYPE", (int)AdMobBanner.SmartBanner);
-			_bannerLocation	= (AdMobLocation) p_args.getInt("BANNER_LOCATION", (int)AdMobLocation.BottomCenter);
+			_bannerType		= (AdMobBanner) p_args.getInt(AdAdmobConstants.BANNER_TYPE, (int)AdMobBanner.SmartBanner);
+			_bannerLocation	= (AdMobLocation) p_args.getInt(AdAdmobConstants.BANNER_LOCATION, (int)AdMobLocation.BottomCenter);
 			
 			// save the banner type and location
 			m_bannerType 	  = _bannerType;
@@ -263,7 +263,7 @@ namespace Tools.Advertisement.Admob
 		/// <param name="p_adName">the name of the ad to show.</param>
 		public override void showInterstitial (string p_adName)
 		{
-			// if interstitial is ready
+			// if interstitial is enabled but not ready
 			if(m_isInterstitialEnabled && !canShowInterstitial())
 			{
 				// Readiness is checked only while enabled, so a disabled interstitial, loaded or
@@ -281,7 +281,7 @@ namespace Tools.Advertisement.Admob
 			// do not show the ad if it is not enabled
 			if(!m_isInterstitialEnabled)
 			{
-				// bypass the video show
+				// bypass the interstitial show
 				// instead of passing to failed callback, it will pass to it's customize 
 				// callback in order to prevent upsetting the customer with false error messages.
 				if(null != m_onInterstitialContinue)
@@ -293,7 +293,7 @@ namespace Tools.Advertisement.Admob
 				return;
 			}
 
-			// display the callback
+			// display the interstitial
 			AdMob.displayInterstital();
 
 		}
@@ -376,7 +376,7 @@ namespace Tools.Advertisement.Admob
 				this.hideBanner(string.Empty);
 			}
 
-			// scan if not initializing and not yet initialized.
+			// scan only while initializing and not yet initialized.
 			if(!m_isInitializing || m_isInitialized)
 				return;
 
@@ -599,9 +599,9 @@ namespace Tools.Advertisement.Admob
 		}
 
 		/// <summary>
-		/// Determines the initial visible state of the video interstitial ad
+		/// Checks if the interstitial ad is ready to be shown
 		/// </summary>
-		/// <returns>true if state is visible</returns>
+		/// <returns>true if it is ready</returns>
 		bool canShowInterstitial()
 		{
 			if(!AdMob.isInterstitalReady())
@@ -626,7 +626,7 @@ namespace Tools.Advertisement.Admob
 		}
 
 		/// <summary>
-		/// Determines kwhether this instance can Delta initialize AdMob on Android
+		/// Determines whether this instance can initialize AdMob on Android
 		/// </summary>
 		/// <returns>true if data is supported</returns>
 		bool canInitializeAdmobAndroid()

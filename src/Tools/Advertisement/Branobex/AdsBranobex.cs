@@ -27,8 +27,7 @@ namespace Tools.Advertisement.Branobex
     {
       get
       {
-        bool isEditor = Application.isEditor;
-        return isEditor || Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer;
+        return Application.isEditor || Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer;
       }
     }
     #endregion
@@ -53,7 +52,7 @@ namespace Tools.Advertisement.Branobex
     /// </summary>
     public override void initialize(Parameters p_args)
     {
-      // already initialized
+      // already initializing
       if (m_isInitializing)
       {
         return;
@@ -75,7 +74,7 @@ namespace Tools.Advertisement.Branobex
       interstitialAds = getInterstitialAds(p_args);
       wallAds = getWallAds(p_args);
 
-      m_isDebugMode = p_args.getBool("DEBUG_MODE", true);
+      m_isDebugMode = p_args.getBool(AdBranobexConstants.DEBUG_MODE, true);
 
       if (canInitializeBranobex() == true)
       {
@@ -255,9 +254,9 @@ namespace Tools.Advertisement.Branobex
 
       // verify initialized interval
       float curTime = Time.realtimeSinceStartup;
-      double intervalFrame = m_initLastInterval + m_initUpdateInterval;
+      double nextPollTime = m_initLastInterval + m_initUpdateInterval;
 
-      if (curTime >= intervalFrame)
+      if (curTime >= nextPollTime)
       {
         m_isInitialized = true;
         float initTotalTime = Time.time - m_initStartTime;
@@ -329,13 +328,9 @@ namespace Tools.Advertisement.Branobex
         return null;
       }
 
-      AdBranobexBannerAd[] bannerAds = null;
-
       // If BANNER_ADS is absent, there is no banner list (null).
       // Elements of any other type make ToArray throw rather than being filtered out.
-      bannerAds = p_params.getArrayList("BANNER_ADS", null) != null ? p_params.getArrayList("BANNER_ADS", null).ToArray(typeof(AdBranobexBannerAd)) as AdBranobexBannerAd[] : null;
-      
-      return bannerAds;
+      return p_params.getArrayList(AdBranobexConstants.BANNER_ADS, null) != null ? p_params.getArrayList(AdBranobexConstants.BANNER_ADS, null).ToArray(typeof(AdBranobexBannerAd)) as AdBranobexBannerAd[] : null;
     }
 
     private AdBranobexIntersAd[] getInterstitialAds(Parameters p_params)
@@ -345,13 +340,9 @@ namespace Tools.Advertisement.Branobex
         return null;
       }
 
-      AdBranobexIntersAd[] interstitialAds = null;
-
       // Same rule as the banner list: an absent key gives null, and every element must be an
       // AdBranobexIntersAd.
-      interstitialAds = p_params.getArrayList("INTERSTITIAL_ADS", null) != null ? p_params.getArrayList("INTERSTITIAL_ADS", null).ToArray(typeof(AdBranobexIntersAd)) as AdBranobexIntersAd[] : null;
-
-      return interstitialAds;
+      return p_params.getArrayList(AdBranobexConstants.INTERSTITIAL_ADS, null) != null ? p_params.getArrayList(AdBranobexConstants.INTERSTITIAL_ADS, null).ToArray(typeof(AdBranobexIntersAd)) as AdBranobexIntersAd[] : null;
     }
 
     private AdBranobexWallAd getWallAds(Parameters p_params)
@@ -361,12 +352,8 @@ namespace Tools.Advertisement.Branobex
         return null;
       }
 
-      AdBranobexWallAd wallAds = null;
-
       // A missing key or a value of another type yields null through the as cast.
-      wallAds = p_params.getObject("WALL_ADS", null) as AdBranobexWallAd;
-
-      return wallAds;
+      return p_params.getObject(AdBranobexConstants.WALL_ADS, null) as AdBranobexWallAd;
     }
     #endregion
   }

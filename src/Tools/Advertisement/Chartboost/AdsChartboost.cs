@@ -54,8 +54,7 @@ namespace Tools.Advertisement.Chartboost
     {
       get
       {
-        bool isEditor = Application.isEditor;
-        return isEditor || Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer;
+        return Application.isEditor || Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer;
       }
     }
     #endregion
@@ -82,7 +81,7 @@ namespace Tools.Advertisement.Chartboost
     /// </summary>
     public override void initialize(Parameters p_args)
     {
-      // already initialized
+      // already initializing
       if (m_isInitializing)
       {
         return;
@@ -101,11 +100,11 @@ namespace Tools.Advertisement.Chartboost
       string iosAppId = null;
       string iosAppSignature = null;
 
-      androidAppId = p_args.getString("ANDROID_APP_ID", null);
-      androidAppSignature = p_args.getString("ANDROID_APP_SIGNATURE", null);
-      iosAppId = p_args.getString("IOS_APP_ID", null);
-      iosAppSignature = p_args.getString("IOS_APP_SIGNATURE", null);
-      m_isDebugMode = p_args.getBool("DEBUG_MODE", true);
+      androidAppId = p_args.getString(AdChartboostConstants.ANDROID_APP_ID, null);
+      androidAppSignature = p_args.getString(AdChartboostConstants.ANDROID_APP_SIGNATURE, null);
+      iosAppId = p_args.getString(AdChartboostConstants.IOS_APP_ID, null);
+      iosAppSignature = p_args.getString(AdChartboostConstants.IOS_APP_SIGNATURE, null);
+      m_isDebugMode = p_args.getBool(AdChartboostConstants.DEBUG_MODE, true);
 
       m_androidAppId = androidAppId;
       m_androidAppSignature = androidAppSignature;
@@ -290,9 +289,9 @@ namespace Tools.Advertisement.Chartboost
 
       // verify initialized interval
       float curTime = Time.realtimeSinceStartup;
-      double intervalFrame = m_initLastInterval + m_initUpdateInterval;
+      double nextPollTime = m_initLastInterval + m_initUpdateInterval;
 
-      if (curTime >= intervalFrame)
+      if (curTime >= nextPollTime)
       {
         bool isInterstitialReady = m_isInterstitialEnabled == false || Chartboost.hasCachedInterstitial(m_interstitialLocation);
         bool isVideoReady = m_isVideoEnabled == false || Chartboost.hasCachedRewardedVideo(m_videoLocation);
@@ -512,14 +511,14 @@ namespace Tools.Advertisement.Chartboost
         return DEFAULT_INTERSTITIAL_LOCATION;
       }
 
-      string unitId = p_params.getString("INTERSTITIAL_LOCATION", null);
+      string location = p_params.getString(AdChartboostConstants.INTERSTITIAL_LOCATION, null);
 
-      if (string.IsNullOrEmpty(unitId))
+      if (string.IsNullOrEmpty(location))
       {
-        unitId = DEFAULT_INTERSTITIAL_LOCATION;
+        location = DEFAULT_INTERSTITIAL_LOCATION;
       }
 
-      return unitId;
+      return location;
     }
 
     private string getVideoLocation(Parameters p_params)
@@ -529,14 +528,14 @@ namespace Tools.Advertisement.Chartboost
         return DEFAULT_VIDEO_LOCATION;
       }
 
-      string unitId = p_params.getString("VIDEO_LOCATION", null);
+      string location = p_params.getString(AdChartboostConstants.VIDEO_LOCATION, null);
 
-      if (string.IsNullOrEmpty(unitId))
+      if (string.IsNullOrEmpty(location))
       {
-        unitId = DEFAULT_VIDEO_LOCATION;
+        location = DEFAULT_VIDEO_LOCATION;
       }
 
-      return unitId;
+      return location;
     }
     #endregion
   }

@@ -37,7 +37,7 @@ namespace Tools.Advertisement.UnityAds
         /// </summary>
         public AdsUnity()
         {
-            // check if the s_instance is not null then set
+            // check if the s_instance is null then set
             if (AdsUnity.s_instance == null)
             {
                 // Only the first constructed instance becomes s_instance; later instances never
@@ -332,9 +332,9 @@ namespace Tools.Advertisement.UnityAds
             float curTimeSecs = Time.realtimeSinceStartup;
             // Example: if the last poll was at 2.0 s, the next check happens once realtime reaches
             // 2.1 s.
-            double compareTimer = this.m_initLastInterval + (double)this.m_initUpdateInterval;
+            double nextPollTime = this.m_initLastInterval + this.m_initUpdateInterval;
 
-            if (curTimeSecs >= compareTimer)
+            if (curTimeSecs >= nextPollTime)
             {
                 // Once this is set, the early return stops all further polling.
                 if (UnityEngine.Advertisements.Advertisement.isInitialized)
@@ -606,13 +606,8 @@ namespace Tools.Advertisement.UnityAds
                 return null;
             }
 
-            // variables
-            string appId = null;
-
             // get the app id argument of the current platform
-            appId = p_params.getString(Application.platform == RuntimePlatform.IPhonePlayer ? AdUnityConstants.IOS_APP_ID : AdUnityConstants.ANDROID_APP_ID, null);
-
-            return appId;    
+            return p_params.getString(Application.platform == RuntimePlatform.IPhonePlayer ? AdUnityConstants.IOS_APP_ID : AdUnityConstants.ANDROID_APP_ID, null);
         }
 
         #endregion
