@@ -67,8 +67,8 @@ public class MainCharacterAnimationController : MonoBehaviour
 	// ----------------------------------------
 	public static string getCurrentAnimation()
 	{
-		// Unlike playAnimation, this and the other getters but getCurrentAnimationFrame have no null guard and fail if Awake
-		// has not run yet.
+		// Unlike playAnimation and getCurrentAnimationFrame, this and the other getters have no null
+		// guard and fail if Awake has not run yet.
 		return s_instance.m_animation;
 	}
 
